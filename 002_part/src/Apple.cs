@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Apple : MonoBehaviour
 {
-    private pony_move _controller;
+    private sg_player_sneshok _controller;
     public GameObject FX;
     public GameObject Sound;
     void OnTriggerEnter2D(Collider2D col)

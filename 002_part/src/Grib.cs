@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Grib : MonoBehaviour {
 
-	private pony_move _controller;
+	private sg_player_sneshok _controller;
 	public GameObject FX;
 	public GameObject Sound;
 	private Vector3 deltaMovement = new Vector3(0, 0, 0);
@@ -11,7 +11,7 @@ public class Grib : MonoBehaviour {
 	{
 		if (col.gameObject.tag == "Player") 
 		{
-			_controller = col.gameObject.GetComponent<pony_move>();
+			_controller = col.gameObject.GetComponent<sg_player_sneshok>();
 			_controller.grib = true;
 			// 1 means full strength.
 			_controller.grib_life = 1f;

@@ -1128,6 +1128,7 @@ public class Highscore : MonoBehaviour
             SA_Singleton<GooglePlayConnection>.instance.addEventListener("player_connected", OnPlayerConnected);
             SA_Singleton<GooglePlayConnection>.instance.addEventListener("player_disconnected", OnPlayerDisconnected);
             SA_Singleton<GooglePlayManager>.instance.addEventListener("score_submited", OnScoreSubmited);
+            SA_Singleton<GooglePlayManager>.instance.ActionScoreRequestReceived += ActionScoreRequestReceived;
 
 
             if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)

@@ -11,14 +11,14 @@ public class TextGui : MonoBehaviour {
 		fpos = 0;
 
 	}
-	pony_move _controller;
+	sg_player_sneshok _controller;
 	void Update () {
 		// fpos counts revealed characters; at speed 5, one second reveals 5.
 		fpos += speed * Time.deltaTime;				
 		if(this.gameObject.name == "GUI Text2"){
 			if(real_strng2.Length > 0 && (int)Mathf.Abs(fpos) <= real_strng2.Length ){
-				// The second value is max_bunny minus num_bunny: 10 and 7 give 3.
-				string text = string.Format( real_strng2 , Global.num_bunny,Global.max_bunny - Global.num_bunny ,Global.num_score);
+				// The second value is the total, max_bunny: 7 saved of 10 gives "7 из 10".
+				string text = string.Format( real_strng2 , Global.num_bunny,Global.max_bunny ,Global.num_score);
 				// The formatted text can be shorter than the template, and Substring throws past
 				// its end.
 				if((int)Mathf.Abs(fpos) <= text.Length){

@@ -48,7 +48,7 @@ public class sg_player_sneshok : MonoBehaviour {
     GameObject pfade;
     int end;
     //---------------------------------------------------------------
-	void Enabled () {
+	void OnEnable () {
 		if (sh_num_score) {
 			sh_num_score.gameObject.GetComponent<CCText>().Text = Global.num_score.ToString();
 		}
@@ -713,7 +713,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// The hit collider is expected to carry a Zombie component. The hit is also recorded in Global
+	/// The hit collider is expected to carry a sg_zombie component. The hit is also recorded in Global
 	/// for the zombie health menu.
 	/// </summary>
 	void fire_effect_and_damage(RaycastHit2D rh, GameObject fx, float damage, int time_destroy)
@@ -725,7 +725,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		{
 			Destroy(hitobj, 2);
 		}
-		Zombie zombi_obj = rh.collider.gameObject.GetComponent<Zombie>();
+		sg_zombie zombi_obj = rh.collider.gameObject.GetComponent<sg_zombie>();
 		zombi_obj.healt -= damage;
 		
 		Global.zombi_healt = zombi_obj.healt ;
@@ -913,7 +913,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		{
 			
 			hitobj.transform.Translate(0, 4, 0);
-			hitobj.GetComponent<roket>().direct = _ikHanle.flip;
+			hitobj.GetComponent<sg_sheshok>().direct = _ikHanle.flip;
 			Destroy(hitobj, 2);
 		}
 	}

@@ -39,7 +39,7 @@ public class sg_zombie : MonoBehaviour
     private float Ray_enemey;
     private float Ray_distance;
 
-    private pony_move _player;
+    private sg_player_sneshok _player;
 
     private RaycastHit2D attack_zombi;
     private bool attack;
