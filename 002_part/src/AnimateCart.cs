@@ -58,11 +58,12 @@ public class AnimateCart : MonoBehaviour {
 }
     /// <summary>
     /// Flips the card in two halves: t1 turns until its y quaternion reaches 0.6, then sp2 is shown
-    /// and t2 turns back to y ≤ 0, where the state becomes key_action.
+    /// and t2 turns back to y ≤ 0, where the state becomes key_action. A card sent back before sp1 was ever shown
+    /// only turns t2 back.
     /// </summary>
     void Rotate_Karta(Transform t1, Transform t2, SpriteRenderer sp1, SpriteRenderer sp2, int key_action)
     {
-        if (t1.rotation.y >= 0.6f)
+        if (t1.rotation.y >= 0.6f || !sp1.enabled)
         {
             sp1.enabled = false;
             sp2.enabled = true;

@@ -23,6 +23,7 @@ namespace UnityEngine
 
 		public static GUISkin skin;
 		static Vector2 _origin;
+		static GUI () { EngineHost.ResetHooks += () => { drawn.Clear(); skin = null; Event.current = null; }; }
 
 		/// <summary>The loop calls this once a frame before the OnGUI calls.</summary>
 		internal static void BeginFrame ()

@@ -76,8 +76,9 @@ namespace UnityEngine
 	/// <summary>Plays for its clip's length from Play (by Time.time), or until Stop.</summary>
 	public partial class AudioSource : Behaviour
 	{
-		/// <summary>Every clip given to PlayClipAtPoint, in order; the host's part reads and clears it.</summary>
+		/// <summary>Every clip given to PlayClipAtPoint, in order; the host's part reads it, EngineHost.Reset clears it.</summary>
 		public static readonly List<AudioClip> clipsPlayedAtPoint = new List<AudioClip>();
+		static AudioSource () { EngineHost.ResetHooks += clipsPlayedAtPoint.Clear; }
 
 		public AudioClip clip;
 		bool _playing;
@@ -136,6 +137,7 @@ namespace UnityEngine
 	{
 		/// <summary>The texture last given to SetCursor.</summary>
 		public static Texture2D currentTexture;
+		static Cursor () { EngineHost.ResetHooks += () => currentTexture = null; }
 
 		public static void SetCursor (Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { currentTexture = texture; }
 	}

@@ -13,8 +13,9 @@ namespace UnityEngine
 			public object[] args;
 		}
 
-		/// <summary>Every call made through these objects, in order; the host's part reads and clears it.</summary>
+		/// <summary>Every call made through these objects, in order; the host's part reads it, EngineHost.Reset clears it.</summary>
 		public static readonly List<JavaCall> calls = new List<JavaCall>();
+		static AndroidJavaObject () { EngineHost.ResetHooks += calls.Clear; }
 
 		public readonly string className;
 

@@ -88,6 +88,8 @@ namespace UnityEngine
 			{
 				try
 				{
+					// Only this machine is within reach here; any other host fails at once.
+					if (!new Uri(url).IsLoopback) throw new HttpRequestException("host out of reach: " + url);
 					HttpResponseMessage answer = form == null ? await _client.GetAsync(url) : await _client.PostAsync(url, form.Content());
 					string body = await answer.Content.ReadAsStringAsync();
 					if (answer.IsSuccessStatusCode) text = body;
