@@ -39,7 +39,6 @@ static class Program
 		MeshFilter mesh = meshObject.AddComponent<TextMeshRenderer>().GetComponent<MeshFilter>();
 
 		BoxCollider collider = boxObject.AddComponent<BoxCollider>();
-		collider.center = new Vector3(0f, 0f, 0f);
 		collider.size = new Vector3(10f, 8f, 0.1f);
 
 		ClickableExample clickable = boxObject.AddComponent<ClickableExample>();

@@ -263,7 +263,7 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (engine ? f.DeclaringType == typeof(MonoBehaviour) : !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsInitOnly) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}

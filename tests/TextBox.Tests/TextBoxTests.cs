@@ -52,7 +52,7 @@ public class TextBoxTests
 	public void T2_CylinderBendsGlyphsAroundXOrY ()
 	{
 		EngineHost.Reset();
-		TextBox box = Scene.Box(12f, "ab\ncd");
+		TextBox box = Scene.Box(12f, "a<?>b</>\ncd");
 		TextMeshRenderer flat = Scene.Renderer<TextMeshRenderer>(box);
 		TextMeshCylinderRenderer cylinder = Scene.Renderer<TextMeshCylinderRenderer>(box);
 		cylinder.radius = 10f;
@@ -64,7 +64,7 @@ public class TextBoxTests
 			Assert.Equal(f[i].x, v[i].x, 4);
 			Assert.Equal(10f, new Vector2(v[i].y, v[i].z).magnitude, 4);
 		}
-		// The glyph's height becomes an arc of the same length.
+		// Laid out as flat, b at scale 2; the glyph's height becomes an arc of the same length.
 		Assert.Equal(1f, (v[0] - v[3]).magnitude, 3);
 
 		cylinder.revolveAxis = CylinderRevolveAxis.Y;
