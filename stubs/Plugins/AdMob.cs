@@ -10,48 +10,35 @@ public enum GADInAppResolution { RESOLUTION_SUCCESS }
 public class GoogleMobileAdBanner
 {
 	public int id;
-	public GADBannerSize size;
-	/// <summary>Where it sits: at anchor, or at x, y when made with them.</summary>
-	public TextAnchor anchor;
-	public int x, y;
-	public int refreshes;
 
 	public bool IsVisible { get; private set; }
 
 	public void Show () { IsVisible = true; }
 	public void Hide () { IsVisible = false; }
-	public void Refresh () { refreshes++; }
-	public void SetBannerPosition (TextAnchor anchor) { this.anchor = anchor; }
+	public void Refresh () { }
+	public void SetBannerPosition (TextAnchor anchor) { }
 }
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 {
-	public string bannersUnitId, interstisialsUnitId;
 	/// <summary>The banners made and not destroyed, oldest first.</summary>
 	public List<GoogleMobileAdBanner> banners = new List<GoogleMobileAdBanner>();
 	public bool interstitialLoaded;
 	public int interstitialsShown;
-	public GADInAppResolution inAppResolution;
 	int nextBannerId = 1;
 
-	public void Init (string bannersUnitId) { this.bannersUnitId = bannersUnitId; }
+	public void Init (string bannersUnitId) { }
 
-	public void SetInterstisialsUnitID (string unitId) { interstisialsUnitId = unitId; }
+	public void SetInterstisialsUnitID (string unitId) { }
 
 	public GoogleMobileAdBanner CreateAdBanner (TextAnchor anchor, GADBannerSize size)
 	{
-		GoogleMobileAdBanner banner = new GoogleMobileAdBanner { id = nextBannerId++, anchor = anchor, size = size };
+		GoogleMobileAdBanner banner = new GoogleMobileAdBanner { id = nextBannerId++ };
 		banners.Add(banner);
 		return banner;
 	}
 
-	public GoogleMobileAdBanner CreateAdBanner (int x, int y, GADBannerSize size)
-	{
-		GoogleMobileAdBanner banner = CreateAdBanner(TextAnchor.UpperLeft, size);
-		banner.x = x;
-		banner.y = y;
-		return banner;
-	}
+	public GoogleMobileAdBanner CreateAdBanner (int x, int y, GADBannerSize size) { return CreateAdBanner(TextAnchor.UpperLeft, size); }
 
 	public void DestroyBanner (int id) { banners.RemoveAll(b => b.id == id); }
 
@@ -77,5 +64,5 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 		ShowInterstitialAd();
 	}
 
-	public void RecordInAppResolution (GADInAppResolution resolution) { inAppResolution = resolution; }
+	public void RecordInAppResolution (GADInAppResolution resolution) { }
 }

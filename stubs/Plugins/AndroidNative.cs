@@ -9,14 +9,7 @@ namespace UnionAssets.FLE
 {
 	public class CEvent
 	{
-		public string name;
 		public object data;
-
-		public CEvent (string name, object data)
-		{
-			this.name = name;
-			this.data = data;
-		}
 	}
 
 	/// <summary>Listeners keyed by event name, called in the order they were added.</summary>
@@ -31,7 +24,7 @@ namespace UnionAssets.FLE
 
 		public void dispatch (string eventName, object data = null)
 		{
-			CEvent e = new CEvent(eventName, data);
+			CEvent e = new CEvent { data = data };
 			foreach (Delegate listener in Listeners(eventName).ToArray()) {
 				if (listener is Action) ((Action)listener)();
 				else ((Action<CEvent>)listener)(e);
@@ -67,14 +60,7 @@ public class SA_Singleton<T> : EventDispatcher where T : MonoBehaviour
 
 public static class AN_PoupsProxy
 {
-	/// <summary>The popup's title and message, last shown.</summary>
-	public static string lastTitle, lastMessage;
-
-	public static void showMessage (string title, string message)
-	{
-		lastTitle = title;
-		lastMessage = message;
-	}
+	public static void showMessage (string title, string message) { }
 }
 
 public static class SA_StatusBar

@@ -14,8 +14,6 @@ namespace UnityEngine
 			public string kind;
 			public Rect rect;
 			public string text;
-			public Texture texture;
-			public GUIStyle style;
 		}
 
 		/// <summary>What OnGUI drew this frame; cleared at the start of each frame.</summary>
@@ -36,29 +34,29 @@ namespace UnityEngine
 			Event.current = e;
 		}
 
-		static void Add (string kind, Rect rect, string text, Texture texture, GUIStyle style)
+		static void Add (string kind, Rect rect, string text)
 		{
 			var r = new Rect(rect.x + _origin.x, rect.y + _origin.y, rect.width, rect.height);
-			drawn.Add(new Item { kind = kind, rect = r, text = text, texture = texture, style = style });
+			drawn.Add(new Item { kind = kind, rect = r, text = text });
 		}
 
 		/// <summary>True on the frame a mouse button went down inside the rect.</summary>
 		public static bool Button (Rect position, string text)
 		{
-			Add("Button", position, text, null, null);
+			Add("Button", position, text);
 			Event e = Event.current;
 			return e != null && e.isMouse && position.Contains(e.mousePosition);
 		}
 
-		public static void Label (Rect position, string text) { Add("Label", position, text, null, null); }
-		public static void Label (Rect position, string text, GUIStyle style) { Add("Label", position, text, null, style); }
-		public static void DrawTexture (Rect position, Texture image) { Add("Texture", position, null, image, null); }
-		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords) { Add("Texture", position, null, image, null); }
+		public static void Label (Rect position, string text) { Add("Label", position, text); }
+		public static void Label (Rect position, string text, GUIStyle style) { Add("Label", position, text); }
+		public static void DrawTexture (Rect position, Texture image) { Add("Texture", position, null); }
+		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords) { Add("Texture", position, null); }
 
 		/// <summary>Calls func with rects and Event.current.mousePosition relative to the window's corner.</summary>
 		public static Rect Window (int id, Rect clientRect, WindowFunction func, string text)
 		{
-			Add("Window", clientRect, text, null, null);
+			Add("Window", clientRect, text);
 			Vector2 outer = _origin;
 			Event e = Event.current;
 			_origin = new Vector2(outer.x + clientRect.x, outer.y + clientRect.y);
@@ -99,7 +97,7 @@ namespace UnityEngine
 
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleCenter, LowerLeft, LowerCenter, LowerRight }
 
 	public partial class GUIText : Behaviour
 	{

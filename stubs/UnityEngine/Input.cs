@@ -7,19 +7,13 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Backspace = 8, Escape = 27, Space = 32, A = 97, D = 100, W = 119,
 		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position;
-		public int fingerId;
-		public TouchPhase phase;
 	}
 
 	public static partial class Input
@@ -45,7 +39,7 @@ namespace UnityEngine
 
 		public static void SetTouches (params Vector2[] positions)
 		{
-			touches = positions.Select((p, i) => new Touch { position = p, fingerId = i }).ToArray();
+			touches = positions.Select(p => new Touch { position = p }).ToArray();
 		}
 
 		public static bool GetKey (KeyCode key) { return keys.Contains(key); }
@@ -57,8 +51,6 @@ namespace UnityEngine
 		public static bool GetMouseButton (int button) { return buttons[button]; }
 
 		public static bool GetMouseButtonDown (int button) { return buttons[button] && !lastButtons[button]; }
-
-		public static bool GetMouseButtonUp (int button) { return !buttons[button] && lastButtons[button]; }
 
 		public static bool anyKeyDown {
 			get { return keys.Any(k => !lastKeys.Contains(k)) || Enumerable.Range(0, 3).Any(GetMouseButtonDown) || inputString.Length > 0; }
@@ -101,19 +93,15 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get { return frameDelta; } }
 
-		public static int frameCount { get; private set; }
-
 		internal static void BeginFrame (float dt)
 		{
 			frameDelta = dt;
 			time += dt;
-			frameCount++;
 		}
 
 		internal static void Reset ()
 		{
 			time = frameDelta = 0;
-			frameCount = 0;
 		}
 	}
 
@@ -126,8 +114,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android,
-		LinuxPlayer, LinuxEditor, WebGLPlayer
+		OSXWebPlayer, WindowsWebPlayer, Android, LinuxPlayer
 	}
 
 	public static partial class Application

@@ -8,39 +8,20 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-
-		public object Current { get { return null; } }
-
-		public bool MoveNext () { return keepWaiting; }
-
-		public void Reset () { }
-	}
-
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal bool done;
-	}
-
 	public static class EngineHost
 	{
 		internal sealed class Routine
 		{
-			public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-			public readonly Coroutine handle = new Coroutine();
+			public IEnumerator routine;
 			public float waitUntil;
-			public object waitFor;
+			public WWW waitFor;
 		}
 
 		static readonly List<GameObject> scene = new List<GameObject>();
@@ -99,7 +80,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: Start, fixed steps with physics, mouse events, Update, coroutines, LateUpdate, OnGUI, destroys.
+		/// One frame: Start, fixed steps with physics, mouse events, Update, coroutines, OnGUI, destroys.
 		/// </summary>
 		public static void Step (float deltaTime = 1f / 60f)
 		{
@@ -107,8 +88,7 @@ namespace UnityEngine
 			ForEachBehaviour(b => {
 				if (!b.started) {
 					b.started = true;
-					object r = Call(b, "Start");
-					if (r is IEnumerator e) StartRoutine(b, e);
+					Call(b, "Start");
 				}
 			});
 			fixedAccumulator += deltaTime;
@@ -123,7 +103,6 @@ namespace UnityEngine
 			MouseEvents();
 			ForEachBehaviour(b => Call(b, "Update"));
 			ForEachBehaviour(RunRoutines);
-			ForEachBehaviour(b => Call(b, "LateUpdate"));
 			GUI.BeginFrame();
 			ForEachBehaviour(b => Call(b, "OnGUI"));
 			foreach (var d in pendingDestroys.ToList()) {
@@ -177,7 +156,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Awake the first time a component's object becomes active, then OnEnable/OnDisable as it changes.
+		/// Awake the first time a component's object becomes active, then OnEnable each time it does.
 		/// </summary>
 		internal static void Activate (Component c, bool value)
 		{
@@ -186,8 +165,8 @@ namespace UnityEngine
 					b.awoken = true;
 					Call(b, "Awake");
 				}
-				if (b.enabled) {
-					Call(b, value ? "OnEnable" : "OnDisable");
+				if (value && b.enabled) {
+					Call(b, "OnEnable");
 				}
 				if (!value) {
 					b.routines.Clear();
@@ -216,11 +195,8 @@ namespace UnityEngine
 		/// <summary>
 		/// Copies a GameObject with its children and components; references inside the copied hierarchy point at the copies.
 		/// </summary>
-		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation)
+		internal static GameObject Clone (GameObject source, Vector3? position, Quaternion? rotation)
 		{
-			if (!(original is GameObject source)) {
-				return original is Component comp ? ((GameObject)Clone(comp.gameObject, position, rotation)).GetComponent(comp.GetType()) : null;
-			}
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CopyObject(source, map);
 			copy.name = source.name + "(Clone)";
@@ -255,14 +231,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Engine components copy all their state; scripts copy what Unity serializes (public and [SerializeField] fields).
+		/// Engine components copy all their state; scripts copy what Unity serializes (their public fields).
 		/// </summary>
 		static void CopyFields (Object from, Object to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (engine ? f.DeclaringType == typeof(MonoBehaviour) : !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+					if (engine ? f.DeclaringType == typeof(MonoBehaviour) : !f.IsPublic) continue;
 					if (f.IsInitOnly) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
@@ -282,19 +258,11 @@ namespace UnityEngine
 			return value;
 		}
 
-		internal static Coroutine StartRoutine (MonoBehaviour owner, IEnumerator e)
+		internal static void StartRoutine (MonoBehaviour owner, IEnumerator e)
 		{
-			var r = new Routine();
-			r.stack.Push(e);
+			var r = new Routine { routine = e };
 			owner.routines.Add(r);
 			Advance(owner, r);
-			return r.handle;
-		}
-
-		internal static IEnumerator InvokeLater (MonoBehaviour owner, string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Call(owner, methodName);
 		}
 
 		static void RunRoutines (MonoBehaviour b)
@@ -307,36 +275,20 @@ namespace UnityEngine
 
 		static bool Waiting (Routine r)
 		{
-			if (r.waitUntil > Time.time) return true;
-			if (r.waitFor is CustomYieldInstruction y) return y.keepWaiting;
-			if (r.waitFor is Coroutine c) return !c.done;
-			return false;
+			return r.waitUntil > Time.time || (r.waitFor != null && !r.waitFor.isDone);
 		}
 
 		static void Advance (MonoBehaviour owner, Routine r)
 		{
-			r.waitFor = null;
-			while (r.stack.Count > 0) {
-				IEnumerator top = r.stack.Peek();
-				if (!top.MoveNext()) {
-					r.stack.Pop();
-					continue;
-				}
-				object y = top.Current;
-				if (y is WaitForSeconds w) {
-					r.waitUntil = Time.time + w.seconds;
-				}
-				else if (y is CustomYieldInstruction || y is Coroutine) {
-					r.waitFor = y;
-				}
-				else if (y is IEnumerator nested) {
-					r.stack.Push(nested);
-					continue;
-				}
+			if (!r.routine.MoveNext()) {
+				owner.routines.Remove(r);
 				return;
 			}
-			r.handle.done = true;
-			owner.routines.Remove(r);
+			object y = r.routine.Current;
+			if (y is WaitForSeconds w) {
+				r.waitUntil = Time.time + w.seconds;
+			}
+			r.waitFor = y as WWW;
 		}
 
 		static void Send (GameObject g, string name, object arg = null)
@@ -397,8 +349,6 @@ namespace UnityEngine
 				Send(mouseOver, "OnMouseExit");
 			}
 			if (hit) {
-				if (mouseOver != hit) Send(hit, "OnMouseEnter");
-				if (Input.GetMouseButtonDown(0)) Send(hit, "OnMouseDown");
 				Send(hit, "OnMouseOver");
 			}
 			mouseOver = hit;

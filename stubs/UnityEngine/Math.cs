@@ -1,4 +1,4 @@
-// Stands in for Unity's math types: vectors, quaternions, colours, rects, rays, bounds, Mathf and Random.
+// Stands in for Unity's math types: vectors, quaternions, colours, rects, rays, Mathf and Random.
 // Unity's conventions: left-handed axes, angles in degrees, Euler applies Z, then X, then Y.
 namespace UnityEngine
 {
@@ -10,22 +10,15 @@ namespace UnityEngine
 
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
-		public static Vector2 up => new Vector2(0, 1);
-		public static Vector2 right => new Vector2(1, 0);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)System.Math.Sqrt(sqrMagnitude);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static float Dot (Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-		public static float Distance (Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
 		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator - (Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator * (Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator * (float d, Vector2 a) => a * d;
 		public static Vector2 operator / (Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator == (Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
 		public static bool operator != (Vector2 a, Vector2 b) => !(a == b);
@@ -34,7 +27,6 @@ namespace UnityEngine
 
 		public override bool Equals (object o) => o is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
 		public override int GetHashCode () => (x, y).GetHashCode();
-		public override string ToString () => $"({x:F1}, {y:F1})";
 	}
 
 	public partial struct Vector3
@@ -50,7 +42,6 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public static Vector3 back => new Vector3(0, 0, -1);
 
@@ -88,7 +79,6 @@ namespace UnityEngine
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator - (Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator * (float d, Vector3 a) => a * d;
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -126,27 +116,6 @@ namespace UnityEngine
 
 		public static Quaternion Euler (Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-		/// <summary>Degrees in 0..360, read back in Euler's order (rotation = Y * X * Z).</summary>
-		public Vector3 eulerAngles
-		{
-			get {
-				Quaternion q = Q(this);
-				float sx = -2 * (q.y * q.z - q.w * q.x), ax, ay, az;
-				ax = (float)System.Math.Asin(Mathf.Clamp(sx, -1, 1));
-				if (Mathf.Abs(sx) < 0.99999f) {
-					ay = Mathf.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
-					az = Mathf.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
-				}
-				else {
-					ay = Mathf.Atan2(-2 * (q.x * q.z - q.w * q.y), 1 - 2 * (q.y * q.y + q.z * q.z));
-					az = 0;
-				}
-				return new Vector3(Deg(ax), Deg(ay), Deg(az));
-			}
-		}
-
-		static float Deg (float rad) { float d = rad * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d; }
-
 		public static Quaternion Inverse (Quaternion q) { q = Q(q); return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		/// <summary>Shortest-path spherical blend; t is clamped to 0..1.</summary>
@@ -183,17 +152,6 @@ namespace UnityEngine
 			Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator == (Quaternion a, Quaternion b)
-		{
-			a = Q(a); b = Q(b);
-			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-		}
-
-		public static bool operator != (Quaternion a, Quaternion b) => !(a == b);
-
-		public override bool Equals (object o) => o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		public override int GetHashCode () => (x, y, z, w).GetHashCode();
 	}
 
 	public partial struct Color
@@ -207,22 +165,7 @@ namespace UnityEngine
 		public static Color black => new Color(0, 0, 0);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color clear => new Color(0, 0, 0, 0);
-
-		public static Color Lerp (Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
-
-		public static bool operator == (Color x, Color y)
-		{
-			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
-			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-		}
-
-		public static bool operator != (Color x, Color y) => !(x == y);
 
 		public override bool Equals (object o) => o is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
 		public override int GetHashCode () => (r, g, b, a).GetHashCode();
@@ -238,7 +181,6 @@ namespace UnityEngine
 		public float yMin => y;
 		public float xMax => x + width;
 		public float yMax => y + height;
-		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 
 		public bool Contains (Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 	}
@@ -252,53 +194,25 @@ namespace UnityEngine
 		public Vector3 GetPoint (float distance) => origin + direction * distance;
 	}
 
-	public partial struct Bounds
-	{
-		public Vector3 center, extents;
-
-		public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
-
-		public bool Contains (Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
-	}
-
 	public static partial class Mathf
 	{
 		public const float PI = (float)System.Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
 		public const float Infinity = float.PositiveInfinity;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs (float f) => System.Math.Abs(f);
-		public static int Abs (int i) => System.Math.Abs(i);
 		public static float Sin (float f) => (float)System.Math.Sin(f);
-		public static float Tan (float f) => (float)System.Math.Tan(f);
 		public static float Cos (float f) => (float)System.Math.Cos(f);
 		public static float Sqrt (float f) => (float)System.Math.Sqrt(f);
-		public static float Atan2 (float y, float x) => (float)System.Math.Atan2(y, x);
 		public static float Floor (float f) => (float)System.Math.Floor(f);
-		public static int FloorToInt (float f) => (int)System.Math.Floor(f);
 		public static int RoundToInt (float f) => (int)System.Math.Round(f);
 		public static float Min (float a, float b) => a < b ? a : b;
-		public static int Min (int a, int b) => a < b ? a : b;
 		public static float Max (float a, float b) => a > b ? a : b;
-		public static int Max (int a, int b) => a > b ? a : b;
 		public static float Sign (float f) => f >= 0 ? 1 : -1;
 		public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp(v, 0, 1);
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static bool Approximately (float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
-		public static float MoveTowards (float current, float target, float maxDelta) =>
-			Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 	}
 
 	/// <summary>Seeded from one System.Random kept here; InitState reseeds it so runs repeat.</summary>
@@ -307,8 +221,6 @@ namespace UnityEngine
 		static System.Random rng = new System.Random();
 
 		public static void InitState (int seed) { rng = new System.Random(seed); }
-
-		public static float value => (float)rng.NextDouble();
 
 		/// <summary>A whole number from min up to but not including max (min when they are equal).</summary>
 		public static int Range (int min, int max) => rng.Next(min, max);

@@ -1,6 +1,5 @@
 // Stands in for Unity's media: textures, sprites, renderers, meshes, audio, the animator, Debug and the cursor.
 // Nothing is drawn or heard: each keeps the state its callers set, and the host's part reads it.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,9 +18,7 @@ namespace UnityEngine
 
 	public partial class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite { texture = texture };
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite();
 	}
 
 	public partial class Renderer : Component
@@ -34,8 +31,6 @@ namespace UnityEngine
 		public Sprite sprite;
 		public Color color = Color.white;
 	}
-
-	public partial class MeshRenderer : Renderer { }
 
 	/// <summary>Arrays go in and come out as copies, as in Unity.</summary>
 	public partial class Mesh : Object
@@ -98,7 +93,6 @@ namespace UnityEngine
 		/// <summary>Each hash StringToHash gave, with its name.</summary>
 		public static readonly Dictionary<int, string> hashNames = new Dictionary<int, string>();
 
-		public int currentStateHash;
 		/// <summary>Name of the state last played (null before any).</summary>
 		public string currentState;
 
@@ -112,26 +106,19 @@ namespace UnityEngine
 
 		public void Play (int stateNameHash)
 		{
-			currentStateHash = stateNameHash;
 			hashNames.TryGetValue(stateNameHash, out currentState);
 		}
 	}
 
-	/// <summary>Quiet unless the host's part sets writeToConsole.</summary>
+	/// <summary>Quiet: nothing is written.</summary>
 	public static partial class Debug
 	{
-		public static bool writeToConsole;
-
-		public static void Log (object message) { if (writeToConsole) Console.WriteLine(message); }
-		public static void LogWarning (object message) { if (writeToConsole) Console.WriteLine("Warning: " + message); }
-		public static void LogError (object message) { if (writeToConsole) Console.WriteLine("Error: " + message); }
+		public static void Log (object message) { }
 		public static void DrawRay (Vector3 start, Vector3 dir) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine (Vector3 start, Vector3 end) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static partial class Cursor
 	{

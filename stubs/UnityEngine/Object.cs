@@ -35,22 +35,18 @@ namespace UnityEngine
 
 		public override int GetHashCode () { return id; }
 
-		public override string ToString () { return name; }
-
 		/// <summary>
 		/// Takes effect at the end of the frame, or once the delay in seconds has passed.
 		/// </summary>
 		public static void Destroy (Object obj, float t = 0f) { EngineHost.ScheduleDestroy(obj, t); }
 
-		public static void DestroyImmediate (Object obj) { EngineHost.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad (Object obj) { }
 
-		public static T Instantiate<T> (T original) where T : Object { return (T)EngineHost.Clone(original, null, null); }
+		public static GameObject Instantiate (GameObject original) { return EngineHost.Clone(original, null, null); }
 
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
+		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation)
 		{
-			return (T)EngineHost.Clone(original, position, rotation);
+			return EngineHost.Clone(original, position, rotation);
 		}
 
 		public static T FindObjectOfType<T> () where T : Object
@@ -75,22 +71,11 @@ namespace UnityEngine
 
 		public T GetComponent<T> () { return go.GetComponent<T>(); }
 
-		public Component GetComponent (Type type) { return go.GetComponent(type); }
-
-		public T[] GetComponents<T> () { return go.GetComponents<T>(); }
-
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T>(); }
-
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T>(); }
 
 		public T GetComponentInParent<T> () { return go.GetComponentInParent<T>(); }
 
 		public void SendMessage (string methodName, object value = null) { go.SendMessage(methodName, value); }
-
-		/// <summary>
-		/// Clears the bookkeeping a clone must not share with its original.
-		/// </summary>
-		internal virtual void ResetForClone () { }
 	}
 
 	public partial class Behaviour : Component
@@ -102,13 +87,11 @@ namespace UnityEngine
 			set {
 				if (isEnabled == value) return;
 				isEnabled = value;
-				if (go != null && go.activeInHierarchy) {
-					EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
+				if (value && go != null && go.activeInHierarchy) {
+					EngineHost.Call(this, "OnEnable");
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return isEnabled && go != null && go.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
@@ -116,23 +99,12 @@ namespace UnityEngine
 		internal bool awoken, started;
 		internal List<EngineHost.Routine> routines = new List<EngineHost.Routine>();
 
-		internal override void ResetForClone ()
+		public void StartCoroutine (IEnumerator routine) { EngineHost.StartRoutine(this, routine); }
+
+		public void StartCoroutine (string methodName)
 		{
-			awoken = started = false;
-			routines = new List<EngineHost.Routine>();
+			StartCoroutine((IEnumerator)EngineHost.FindMethod(GetType(), methodName).Invoke(this, null));
 		}
-
-		public Coroutine StartCoroutine (IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
-
-		public Coroutine StartCoroutine (string methodName)
-		{
-			MethodInfo m = EngineHost.FindMethod(GetType(), methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
-		}
-
-		public void StopAllCoroutines () { routines.Clear(); }
-
-		public void Invoke (string methodName, float time) { StartCoroutine(EngineHost.InvokeLater(this, methodName, time)); }
 
 		public static void print (object message) { Debug.Log(message); }
 	}
@@ -148,9 +120,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
 	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -162,8 +131,6 @@ namespace UnityEngine
 		public int layer;
 
 		public Transform transform { get; private set; }
-
-		public GameObject () : this("New Game Object") { }
 
 		public GameObject (string name) : this(name, true) { }
 
@@ -250,15 +217,13 @@ namespace UnityEngine
 
 		public T[] GetComponents<T> () { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
-		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T>().FirstOrDefault(); }
-
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false)
+		public T[] GetComponentsInChildren<T> ()
 		{
 			var list = new List<T>();
-			if (includeInactive || activeInHierarchy) {
+			if (activeInHierarchy) {
 				list.AddRange(GetComponents<T>());
 				foreach (Transform child in transform.children) {
-					list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+					list.AddRange(child.gameObject.GetComponentsInChildren<T>());
 				}
 			}
 			return list.ToArray();
@@ -318,9 +283,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
-
-	public partial class Transform : Component, IEnumerable
+	public partial class Transform : Component
 	{
 		Vector3 localPos;
 		Quaternion localRot = Quaternion.identity;
@@ -354,15 +317,9 @@ namespace UnityEngine
 			set { localRot = parentTransform == null ? Normal(value) : Quaternion.Inverse(parentTransform.rotation) * Normal(value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Vector3 lossyScale {
 			get { return parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale); }
 		}
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -373,8 +330,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild (int index) { return children[index]; }
-
-		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 
 		public void SetParent (Transform newParent, bool worldPositionStays = true)
 		{
@@ -418,23 +373,9 @@ namespace UnityEngine
 			return Div(Quaternion.Inverse(localRot) * (p - localPos), scale);
 		}
 
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
+		public void Translate (float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate (Vector3 v, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? rotation * v : v;
-		}
-
-		public void Translate (float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = localRot * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate (Vector3 eulers) { localRotation = localRot * Quaternion.Euler(eulers); }
 
 		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 

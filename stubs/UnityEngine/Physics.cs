@@ -17,11 +17,7 @@ namespace UnityEngine
 
 	public partial class Camera : Behaviour
 	{
-		public bool orthographic = true;
-
 		public float orthographicSize = 5f;
-
-		public float fieldOfView = 60f;
 
 		/// <summary>
 		/// The first active camera on an object tagged MainCamera.
@@ -35,15 +31,13 @@ namespace UnityEngine
 
 		Vector3 ViewOffset (Vector3 screen)
 		{
-			float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float unit = halfHeight / (Screen.height * 0.5f);
+			float unit = orthographicSize / (Screen.height * 0.5f);
 			return new Vector3((screen.x - Screen.width * 0.5f) * unit, (screen.y - Screen.height * 0.5f) * unit, 0f);
 		}
 
 		public Vector3 ScreenToWorldPoint (Vector3 screen)
 		{
 			Vector3 v = ViewOffset(screen);
-			if (!orthographic) v *= screen.z;
 			v.z = screen.z;
 			return transform.TransformPoint(v);
 		}
@@ -55,29 +49,16 @@ namespace UnityEngine
 		{
 			Vector3 v = transform.InverseTransformPoint(world);
 			float unit = ViewOffset(new Vector3(Screen.width * 0.5f + 1f, 0f, 0f)).x;
-			if (!orthographic) unit *= v.z;
 			return new Vector3(v.x / unit + Screen.width * 0.5f, v.y / unit + Screen.height * 0.5f, v.z);
 		}
 
 		public Ray ScreenPointToRay (Vector3 screen)
 		{
-			Vector3 v = ViewOffset(screen);
-			if (orthographic) {
-				return new Ray(transform.TransformPoint(v), transform.forward);
-			}
-			v.z = 1f;
-			return new Ray(transform.position, transform.rotation * v);
+			return new Ray(transform.TransformPoint(ViewOffset(screen)), transform.forward);
 		}
 	}
 
-	public partial class Collider : Component
-	{
-		public bool enabled = true;
-
-		public bool isTrigger;
-	}
-
-	public partial class BoxCollider : Collider
+	public partial class BoxCollider : Component
 	{
 		public Vector3 center;
 
@@ -87,25 +68,20 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
-		public Collider collider;
-
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public BoxCollider collider;
 	}
 
 	public static partial class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
-		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast (Ray ray, out RaycastHit hit)
 		{
 			hit = default(RaycastHit);
-			float best = maxDistance;
+			float best = Mathf.Infinity;
 			foreach (GameObject g in EngineHost.SceneObjects()) {
-				if (!g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0) continue;
+				if (!g.activeInHierarchy || (DefaultRaycastLayers & (1 << g.layer)) == 0) continue;
 				foreach (BoxCollider box in g.GetComponents<BoxCollider>()) {
-					if (!box.enabled) continue;
 					// The ray in the box's local space keeps its parameter, so t is the world distance.
 					Transform t = box.transform;
 					Vector3 o = t.InverseTransformPoint(ray.origin) - box.center;
@@ -126,7 +102,7 @@ namespace UnityEngine
 					}
 					if (!miss && enter < best) {
 						best = enter;
-						hit = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = box, normal = -ray.direction };
+						hit = new RaycastHit { point = ray.GetPoint(enter), collider = box };
 					}
 				}
 			}
@@ -145,8 +121,6 @@ namespace UnityEngine
 		internal virtual Vector2 HalfSize { get { return Vector2.zero; } }
 
 		internal virtual bool IsCircle { get { return false; } }
-
-		public Bounds bounds { get { return new Bounds(Center, HalfSize * 2f); } }
 
 		public bool OverlapPoint (Vector2 p)
 		{
@@ -220,8 +194,6 @@ namespace UnityEngine
 
 		public float drag;
 
-		public float mass = 1f;
-
 		public bool fixedAngle;
 
 		public void AddForce (Vector2 f) { force += f; }
@@ -229,7 +201,7 @@ namespace UnityEngine
 		internal void Simulate (float dt)
 		{
 			if (!isKinematic) {
-				velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+				velocity += (Physics2D.gravity * gravityScale + force) * dt;
 				velocity *= 1f / (1f + drag * dt);
 				transform.position += (Vector3)(velocity * dt);
 			}
@@ -239,7 +211,6 @@ namespace UnityEngine
 
 	public struct RaycastHit2D
 	{
-		public Vector2 point;
 		public Vector2 normal;
 		public float distance;
 		public Collider2D collider;
@@ -290,9 +261,8 @@ namespace UnityEngine
 				float z = c.transform.position.z;
 				if (d < 0 || d > best.distance || (d == best.distance && z >= bestZ)) continue;
 				bestZ = z;
-				best = new RaycastHit2D { collider = c, distance = d, point = origin + dir * d, normal = normal };
+				best = new RaycastHit2D { collider = c, distance = d, normal = normal };
 			}
-			if (best.collider == null) best.distance = 0f;
 			return best;
 		}
 	}

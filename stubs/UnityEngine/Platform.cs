@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public class JavaCall
 		{
-			public string className;
 			public string method;
 			public object[] args;
 		}
@@ -17,22 +16,20 @@ namespace UnityEngine
 		public static readonly List<JavaCall> calls = new List<JavaCall>();
 		static AndroidJavaObject () { EngineHost.ResetHooks += calls.Clear; }
 
-		public readonly string className;
-
-		public AndroidJavaObject (string className, params object[] args) { this.className = className; }
-
-		void Record (string method, object[] args) { calls.Add(new JavaCall { className = className, method = method, args = args }); }
-
-		/// <summary>An object answer is a new AndroidJavaObject of the same class; any other is the type's default.</summary>
-		T Answer<T> () => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T);
+		static void Record (string method, object[] args) { calls.Add(new JavaCall { method = method, args = args }); }
 
 		public void Call (string methodName, params object[] args) { Record(methodName, args); }
-		public T Call<T> (string methodName, params object[] args) { Record(methodName, args); return Answer<T>(); }
-		public T CallStatic<T> (string methodName, params object[] args) { Record(methodName, args); return Answer<T>(); }
+
+		/// <summary>An object answer is a new AndroidJavaObject; any other is the type's default.</summary>
+		public T CallStatic<T> (string methodName, params object[] args)
+		{
+			Record(methodName, args);
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T);
+		}
 	}
 
 	public partial class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass (string className) : base(className) { }
+		public AndroidJavaClass (string className) { }
 	}
 }

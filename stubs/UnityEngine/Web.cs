@@ -1,5 +1,5 @@
 // Stands in for Unity's PlayerPrefs (kept in memory, Save() writes a plain file the next run reads)
-// and WWW/WWWForm (real HTTP on a background task; a coroutine waits on it while keepWaiting).
+// and WWW/WWWForm (real HTTP on a background task; a coroutine waits on it until isDone).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,42 +13,37 @@ namespace UnityEngine
 		/// <summary>The file Save() writes and the first use reads.</summary>
 		public static string path = Path.Combine(Path.GetTempPath(), "unity_playerprefs.txt");
 
-		static Dictionary<string, object> _store;
+		static Dictionary<string, int> _store;
 
 		/// <summary>Drops what is in memory: the next use reads the file again, as a new run would.</summary>
 		public static void ResetStore () { _store = null; }
 
-		// One line a key: type (i or s), key and value, each escaped, tab between.
-		static Dictionary<string, object> Store
+		// One line a key: the key escaped, a tab, the value.
+		static Dictionary<string, int> Store
 		{
 			get
 			{
 				if (_store != null) return _store;
-				_store = new Dictionary<string, object>();
+				_store = new Dictionary<string, int>();
 				if (File.Exists(path))
 					foreach (string line in File.ReadAllLines(path))
 					{
 						string[] p = line.Split('\t');
-						if (p.Length != 3) continue;
-						string v = Uri.UnescapeDataString(p[2]);
-						_store[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : v;
+						if (p.Length != 2) continue;
+						_store[Uri.UnescapeDataString(p[0])] = int.Parse(p[1]);
 					}
 				return _store;
 			}
 		}
 
-		public static int GetInt (string key, int defaultValue = 0) => Store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static int GetInt (string key, int defaultValue = 0) => Store.TryGetValue(key, out int v) ? v : defaultValue;
 		public static void SetInt (string key, int value) { Store[key] = value; }
-		public static string GetString (string key, string defaultValue = "") => Store.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static void SetString (string key, string value) { Store[key] = value; }
-		public static bool HasKey (string key) => Store.ContainsKey(key);
-		public static void DeleteAll () { Store.Clear(); }
 
 		public static void Save ()
 		{
 			var lines = new List<string>();
 			foreach (var kv in Store)
-				lines.Add((kv.Value is int ? "i" : "s") + "\t" + Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value.ToString()));
+				lines.Add(Uri.EscapeDataString(kv.Key) + "\t" + kv.Value);
 			File.WriteAllLines(path, lines);
 		}
 	}
@@ -65,7 +60,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>GET, or POST of a form, on a background task; isDone once the answer (or the failure) is in.</summary>
-	public partial class WWW : CustomYieldInstruction
+	public partial class WWW
 	{
 		static readonly HttpClient _client = new HttpClient();
 
@@ -77,8 +72,6 @@ namespace UnityEngine
 		public bool isDone => _done;
 		/// <summary>A blank texture: no image is within reach here.</summary>
 		public Texture2D texture => new Texture2D(8, 8);
-
-		public override bool keepWaiting => !_done;
 
 		public WWW (string url) : this(url, null) { }
 

@@ -12,7 +12,7 @@ using UnityEngine;
 /// The host's part for the game's tests: builds what a scene would hold (objects, labels with a plain font, prefabs,
 /// the camera) and plays the player's mouse and keys.
 /// </summary>
-static class Scene
+static partial class Scene
 {
 	static readonly BitmapFont font = new BitmapFont(1f, 1f);
 
@@ -94,17 +94,6 @@ static class Scene
 	public static void Click (Vector3 world)
 	{
 		MouseAt(world);
-		Input.SetMouseButton(0, true);
-		EngineHost.Step();
-		Input.SetMouseButton(0, false);
-		EngineHost.Step();
-	}
-
-	public static void Press (KeyCode key)
-	{
-		Input.SetKey(key, true);
-		EngineHost.Step();
-		Input.SetKey(key, false);
-		EngineHost.Step();
+		Click();
 	}
 }

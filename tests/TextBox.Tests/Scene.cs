@@ -7,7 +7,7 @@ using DrateVik.TextBox;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-static class Scene
+static partial class Scene
 {
 	public static readonly Color Blue = new Color(0f, 0f, 1f, 1f), Red = new Color(1f, 0f, 0f, 1f);
 
@@ -84,22 +84,6 @@ static class Scene
 	public static void Point (TextBox box, int unstyledIndex)
 	{
 		Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(At(box, unstyledIndex));
-		EngineHost.Step();
-	}
-
-	public static void Click ()
-	{
-		Input.SetMouseButton(0, true);
-		EngineHost.Step();
-		Input.SetMouseButton(0, false);
-		EngineHost.Step();
-	}
-
-	public static void Press (KeyCode key)
-	{
-		Input.SetKey(key, true);
-		EngineHost.Step();
-		Input.SetKey(key, false);
 		EngineHost.Step();
 	}
 
