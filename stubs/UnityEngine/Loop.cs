@@ -111,6 +111,7 @@ namespace UnityEngine
 					DestroyNow(d.Key);
 				}
 			}
+			scene.RemoveAll(g => g.destroyed);
 			Input.EndFrame();
 		}
 
@@ -141,17 +142,16 @@ namespace UnityEngine
 		/// <summary>
 		/// Calls a message method such as Update on a behaviour, when its script has one.
 		/// </summary>
-		internal static object Call (Component c, string name, object arg = null)
+		internal static void Call (Component c, string name, object arg = null)
 		{
-			if (!(c is MonoBehaviour)) return null;
+			if (!(c is MonoBehaviour)) return;
 			MethodInfo m = FindMethod(c.GetType(), name);
-			if (m == null) return null;
+			if (m == null) return;
 			try {
-				return m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
 			catch (TargetInvocationException e) {
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace UnityEngine
 		static object Remap (object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o && map.TryGetValue(o, out Object mapped)) return mapped;
-			if (value is Array a && !(value is string)) {
+			if (value is Array a) {
 				var copy = (Array)a.Clone();
 				for (int i = 0; i < copy.Length; i++) {
 					copy.SetValue(Remap(copy.GetValue(i), map), i);
