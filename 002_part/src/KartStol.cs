@@ -140,8 +140,8 @@ public class KartStol : MonoBehaviour
         max_kart = kart_vsego / 2;
 
         // Random window start for the level's sprites; requires sprite_karta.Length ≥ max_kart,
-        // and with the exclusive bound the window never reaches the last sprite.
-        min_kart = Random.Range(0, sprite_karta.Length -  max_kart);
+        // and the last start, Length - max_kart, takes the last sprite in.
+        min_kart = Random.Range(0, sprite_karta.Length -  max_kart + 1);
         
 
         int l = 0;

@@ -10,6 +10,7 @@ public class Localization : MonoBehaviour {
 	void  Start (){
 		ctext = gameObject.GetComponent<CCText>();
 		_animator = GetComponent<Animator>();			
+		Global.Select_Language = PlayerPrefs.GetInt("Language",1);				
 		
 		if(gameObject.name == "control"){		
 			ctext.Text = Global.str_control[Global.Select_Language];
@@ -17,7 +18,6 @@ public class Localization : MonoBehaviour {
 		if(gameObject.name == "control_android"){		
 			ctext.Text = Global.str_control_androind[Global.Select_Language];
 		}
-		Global.Select_Language = PlayerPrefs.GetInt("Language",1);				
 	}
 	
 	/// <summary>

@@ -16,11 +16,11 @@ public class TextGui : MonoBehaviour {
 		// fpos counts revealed characters; at speed 5, one second reveals 5.
 		fpos += speed * Time.deltaTime;				
 		if(this.gameObject.name == "GUI Text2"){
-			if(real_strng2.Length > 0 && (int)Mathf.Abs(fpos) <= real_strng2.Length ){
+			if(real_strng2.Length > 0){
 				// The second value is the total, max_bunny: 7 saved of 10 gives "7 из 10".
 				string text = string.Format( real_strng2 , Global.num_bunny,Global.max_bunny ,Global.num_score);
-				// The formatted text can be shorter than the template, and Substring throws past
-				// its end.
+				// The formatted text can be longer or shorter than the template, so typing stops at
+				// its own length.
 				if((int)Mathf.Abs(fpos) <= text.Length){
                     gameObject.GetComponent<GUIText>().text  = text.Substring (0,(int)Mathf.Abs(fpos));
 				}

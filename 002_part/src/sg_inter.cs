@@ -21,8 +21,8 @@ public class sg_inter : MonoBehaviour {
 					                             
 					healt[1].transform.localScale = new Vector3( 5f * (_scale * 0.01f),healt[1].transform.localScale.y,healt[1].transform.localScale.z);
 					
-					// Sprite 1 for the ZOMBIE tag, sprite 0 for any other enemy.
-					if(Global.sh_enemey.tag == "ZOMBIE"){
+					// Sprite 1 for the ZOMBI tag, sprite 0 for any other enemy.
+					if(Global.sh_enemey.tag == "ZOMBI"){
 					    healt[0].GetComponent<SpriteRenderer>().sprite = sg_enemey[1];
 					}else{
 						healt[0].GetComponent<SpriteRenderer>().sprite = sg_enemey[0];

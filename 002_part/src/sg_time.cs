@@ -14,22 +14,21 @@ public class sg_time : MonoBehaviour
 	}
 	void Update() 
 	{
-		// Minutes always get a leading zero, so only one-digit minutes display correctly.
 		if (Global.sh_time_num_sec>9)
-			GetComponent<CCText>().Text=string.Format("0{0}:{1}",Global.sh_time_num_minut,Global.sh_time_num_sec);
+			GetComponent<CCText>().Text=string.Format("{0:00}:{1}",Global.sh_time_num_minut,Global.sh_time_num_sec);
 		else
-			GetComponent<CCText>().Text=string.Format("0{0}:0{1}",Global.sh_time_num_minut,Global.sh_time_num_sec);
+			GetComponent<CCText>().Text=string.Format("{0:00}:0{1}",Global.sh_time_num_minut,Global.sh_time_num_sec);
 		
 		ms_time+=Time.deltaTime;
 		
-		// The leftover over one second is dropped, so each tick is slightly longer than a second.
+		// The leftover over one second is kept for the next tick.
 		if (ms_time>1)
 		{
 			Global.sh_time_num_sec-=1;
-			ms_time=0;
+			ms_time-=1;
 		}
-		// Wraps when seconds drop below 1, so 1:00 goes to 0:59 without showing 1:00 as 0:00.
-		if (Global.sh_time_num_sec<1 && Global.sh_time_num_minut>0)
+		// Wraps when seconds drop below 0, so 1:00 shows and then goes to 0:59.
+		if (Global.sh_time_num_sec<0 && Global.sh_time_num_minut>0)
 		{
 			Global.sh_time_num_minut-=1;
 			Global.sh_time_num_sec=59;

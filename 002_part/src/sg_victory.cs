@@ -60,8 +60,7 @@ void saveVictory()
     }
     void creatStar(int id)
     {
-        // id equal to star.Length is not caught here and would throw on star[id].
-        if (numStar < 1 | id > star.Length)
+        if (numStar < 1 | id >= star.Length)
         {
             return;
         }

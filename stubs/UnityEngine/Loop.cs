@@ -80,7 +80,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: Start, fixed steps with physics, mouse events, Update, coroutines, OnGUI, destroys.
+		/// One frame: Start, fixed steps with physics, mouse events, Update, coroutines, OnGUI, destroys. A behaviour
+		/// that becomes active during the frame gets no FixedUpdate, Update or OnGUI before its Start in the next.
 		/// </summary>
 		public static void Step (float deltaTime = 1f / 60f)
 		{
@@ -95,16 +96,16 @@ namespace UnityEngine
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f) {
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
-				ForEachBehaviour(b => Call(b, "FixedUpdate"));
+				ForEachStarted("FixedUpdate");
 				Physics2D.Simulate(Time.fixedDeltaTime);
 				Triggers();
 				Time.inFixedStep = false;
 			}
 			MouseEvents();
-			ForEachBehaviour(b => Call(b, "Update"));
+			ForEachStarted("Update");
 			ForEachBehaviour(RunRoutines);
 			GUI.BeginFrame();
-			ForEachBehaviour(b => Call(b, "OnGUI"));
+			ForEachStarted("OnGUI");
 			foreach (var d in pendingDestroys.ToList()) {
 				if (d.Value <= Time.time) {
 					pendingDestroys.Remove(d);
@@ -124,6 +125,13 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		static void ForEachStarted (string message)
+		{
+			ForEachBehaviour(b => {
+				if (b.started) Call(b, message);
+			});
 		}
 
 		internal static MethodInfo FindMethod (Type type, string name)

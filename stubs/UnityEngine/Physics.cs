@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's camera and the parts of 3D and 2D physics the scripts rely on: raycasts over
 // box colliders, 2D colliders as axis-aligned boxes and circles, and Rigidbody2D moved by forces, gravity and drag
-// (no collision response).
+// (its only collision response: a falling body stops on top of what it lands on).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -203,9 +203,27 @@ namespace UnityEngine
 			if (!isKinematic) {
 				velocity += (Physics2D.gravity * gravityScale + force) * dt;
 				velocity *= 1f / (1f + drag * dt);
+				Collider2D own = gameObject.GetComponents<Collider2D>().FirstOrDefault(c => c.enabled && !c.isTrigger);
+				float bottom = own ? own.Center.y - own.HalfSize.y : 0f;
 				transform.position += (Vector3)(velocity * dt);
+				if (own && velocity.y < 0f) Land(own, bottom);
 			}
 			force = Vector2.zero;
+		}
+
+		/// <summary>
+		/// A body falling onto a solid 2D collider of an object without a Rigidbody2D stops on its top.
+		/// </summary>
+		void Land (Collider2D own, float bottomBefore)
+		{
+			foreach (Collider2D c in Physics2D.ActiveColliders()) {
+				if (c.isTrigger || c.transform.root == transform.root || c.GetComponentInParent<Rigidbody2D>() != null) continue;
+				float top = c.Center.y + c.HalfSize.y;
+				if (bottomBefore >= top - 1e-4f && own.Overlaps(c)) {
+					transform.position += new Vector3(0f, top - (own.Center.y - own.HalfSize.y), 0f);
+					velocity.y = 0f;
+				}
+			}
 		}
 	}
 

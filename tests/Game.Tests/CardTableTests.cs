@@ -47,6 +47,17 @@ public class CardTableTests
 		Assert.Equal(8, Program.Cards(table).Count());
 		Assert.Equal(2, Program.Cards(table).GroupBy(Program.Face).Select(g => g.Count()).Distinct().Single());
 		Assert.Equal(new[] { "violetta_level(2)" }, Application.externalCalls);
+
+		// With one sprite more than the six cards need, some deal takes in the last sprite.
+		bool last = false;
+		for (int deal = 0; deal < 30 && !last; deal++) {
+			Scene.New();
+			table = Program.BuildTable();
+			table.sprite_karta = table.sprite_karta.Take(4).ToArray();
+			EngineHost.Step();
+			last = table.GetComponentsInChildren<AnimateCart>().Any(c => Program.Face(c.transform) == table.sprite_karta[3]);
+		}
+		Assert.True(last);
 	}
 
 	[Fact]

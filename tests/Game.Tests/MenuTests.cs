@@ -30,8 +30,10 @@ public class MenuTests
 		Scene.Camera();
 		Application.loadedLevelName = "level3";
 		Global.Player = Scene.Add("Player");
-		Global.Player.SetActive(false);
-		GameObject m = Scene.Add("menu");
+		Global.Player.tag = "Player";
+		GameObject inter = Scene.Add("INTER");
+		Scene.Add("menu_up", inter.transform);
+		GameObject m = Scene.Add("menu_game", inter.transform);
 		m.SetActive(false);
 		var menu = m.AddComponent<sg_menu>();
 		menu.SOUND = Scene.Clips(1);
@@ -47,8 +49,9 @@ public class MenuTests
 		menu.dialog_txt = new[] { "yes_txt", "no_txt", "dialog_txt" }.Select(n => Scene.Label(n, dialog.transform).gameObject).ToArray();
 		System.Action<GameObject> click = b => Scene.Click(b.transform.position);
 
-		m.SetActive(true);
-		EngineHost.Step();
+		// The menu button opens the menu in the middle of a frame, as a player's click does.
+		click(Scene.Add("but_menu_vhod", null, new Vector3(0f, 40f, 0f), typeof(BoxCollider2D), typeof(sg_shop)));
+		Assert.True(m.activeSelf && !Global.Player.activeSelf);
 		Assert.Equal("Music: on", texts[2].Text);
 		click(buttons[2]);
 		click(buttons[3]);
@@ -83,20 +86,28 @@ public class MenuTests
 		Scene.New();
 		Animator watch = Scene.Add<Animator>("time_menu");
 		CCText label = Scene.Add("time", null, Vector3.zero, typeof(CCText), typeof(sg_time)).GetComponent<CCText>();
-		Global.sh_time_num_minut = 1;
-		Global.sh_time_num_sec = 10;
-		EngineHost.Step(1.01f);
-		Assert.Equal("01:10", label.Text);
-		EngineHost.Run(9, 1.01f);
-		Assert.Equal("01:01", label.Text);
+		Global.sh_time_num_minut = 12;
+		Global.sh_time_num_sec = 5;
+		EngineHost.Step(0.75f);
+		Assert.Equal("12:05", label.Text);
+		// Six seconds in frames of 0.75: five ticks, the sixth second still one frame short.
+		EngineHost.Run(7, 0.75f);
+		Assert.Equal("12:00", label.Text);
+		Assert.Null(watch.currentState);
+
+		// From 2:01 each frame takes a second: 121 frames, each second shown once.
+		Global.sh_time_num_minut = 2;
+		Global.sh_time_num_sec = 1;
+		var shown = new System.Collections.Generic.List<string>();
+		while (shown.Count < 200 && Application.levelRequests.Count == 0) {
+			EngineHost.Step(1.01f);
+			shown.Add(label.Text);
+		}
+		Assert.Equal(121, shown.Count);
+		Assert.Equal(new[] { "02:01", "02:00", "01:59" }, shown.Take(3));
+		Assert.Equal(new[] { "01:00", "00:59" }, shown.Skip(61).Take(2));
+		Assert.Equal("00:01", shown.Last());
 		Assert.Equal("main_watch", watch.currentState);
-		EngineHost.Step(1.01f);
-		Assert.Equal("00:59", label.Text);
-		EngineHost.Run(57, 1.01f);
-		Assert.Equal("00:02", label.Text);
-		Assert.Empty(Application.levelRequests);
-		EngineHost.Step(1.01f);
-		Assert.Equal("00:01", label.Text);
 		Assert.Equal(new[] { "defaut" }, Application.levelRequests);
 	}
 

@@ -46,9 +46,11 @@ public class ScreenTests
 		EngineHost.Reset();
 		Global.Select_Language = 1;
 		PlayerPrefs.ResetStore();
+		CCText control = Scene.Add("control", null, default(Vector3), typeof(CCText), typeof(Localization)).GetComponent<CCText>();
 		LanguageScreen();
 		EngineHost.Step();
 		Assert.Equal(Global.str_language_selection[2], Heading());
+		Assert.Equal(Global.str_control[2], control.Text);
 	}
 
 	[Fact]
@@ -107,11 +109,12 @@ public class ScreenTests
 		foreach (Component c in new Component[] { apple, grib }) {
 			c.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		}
-		Global.num_bunny = 7;
+		Global.num_bunny = 10;
+		Global.num_score = 249900;
 		TextGui[] texts = new[] { "GUI Text", "GUI Text2" }.Select(n => Scene.Add(n, null, default(Vector3), typeof(GUIText), typeof(TextGui)).GetComponent<TextGui>()).ToArray();
 
 		EngineHost.Run(4, 0.25f);
-		Assert.Equal(100, Global.num_score);
+		Assert.Equal(250000, Global.num_score);
 		Assert.False(apple || grib);
 		Assert.True(GameObject.Find("fx(Clone)") && GameObject.Find("sound(Clone)"));
 		sg_player_sneshok snowman = player.GetComponent<sg_player_sneshok>();
@@ -123,7 +126,8 @@ public class ScreenTests
 		EngineHost.Run(200, 0.25f);
 		Assert.EndsWith("избегайте\nстолкновения с плохими поняшками.\n", texts[0].GetComponent<GUIText>().text);
 		string end = texts[1].GetComponent<GUIText>().text;
-		Assert.Contains("зайчиков 7 из 10\n", end);
+		// Longer than its template, the text still types out to its last character.
+		Assert.Contains("зайчиков 10 из 10\n", end);
 		Assert.EndsWith("питомцев и подарки.", end);
 	}
 

@@ -13,6 +13,8 @@ public class SnowmanTests
 	{
 		GameObject g = Scene.Prefab("fx", typeof(Rigidbody2D));
 		g.tag = tag;
+		// A coin's solid collider, which it lands with.
+		if (tag == "MONET") g.AddComponent<CircleCollider2D>();
 		return g;
 	}
 
@@ -213,7 +215,7 @@ public class SnowmanTests
 		Scene.Camera();
 		Global.num_monet = 10;
 		Buy(0);
-		Ground(-10f, 200f);
+		Ground(-40f, 200f);
 		sg_player_sneshok p = Player(0f);
 		Body("bomb", "bomb", 9, 0f, 0f, 1f, 1f, true);
 		var ice = Body("ice", "ice", 9, 3f, 0f, 1f, 1f, true, null, typeof(sg_item)).GetComponent<sg_item>();
@@ -223,7 +225,7 @@ public class SnowmanTests
 		GameObject bar = Scene.Add("bar", null, default(Vector3), typeof(SpriteRenderer));
 		var inter = Scene.Add<sg_inter>("inter");
 		inter.healt = new[] { bar, Scene.Add("fill", bar.transform) };
-		inter.sg_enemey = new Sprite[2];
+		inter.sg_enemey = new[] { new Sprite(), new Sprite() };
 		// Heads thrown at Garry, Pattrik and the house, each from its own zombie.
 		GameObject[] targets = { Body("Garry", "GARRI", 12, 55f, 0f, 1f, 2f, false, null, typeof(Garry)),
 			Body("Pattrik", "PATTRIK", 12, 105f, 0f, 1f, 2f, false, null, typeof(Pattrik)), Body("house", "DOMATTACK", 12, 155f, 0f, 1f, 2f, false) };
@@ -265,7 +267,12 @@ public class SnowmanTests
 		Assert.Equal(-1f, walker.healt);
 		Assert.Equal(100, Global.num_score);
 		Assert.Equal("Bum", walker.GetComponent<Animator>().currentState);
-		Assert.InRange(GameObject.FindGameObjectsWithTag("MONET").Length, 1, 2);
+		Assert.Same(inter.sg_enemey[1], bar.GetComponent<SpriteRenderer>().sprite);
+		GameObject[] coins = GameObject.FindGameObjectsWithTag("MONET");
+		Assert.InRange(coins.Length, 1, 2);
+		// Thrown up, the coins come down onto the ground and stay there.
+		EngineHost.Run(180);
+		Assert.All(coins, c => Assert.Equal(0.5f, c.transform.position.y, 3));
 		EngineHost.Run(70);
 		Assert.False(walker);
 		Assert.False(bar.activeSelf);
@@ -276,6 +283,7 @@ public class SnowmanTests
 		EngineHost.Run(30);
 		Assert.Equal(50f, thrower.healt);
 		Assert.Equal(2.5f, bar.transform.GetChild(0).localScale.x, 4);
+		Assert.Same(inter.sg_enemey[0], bar.GetComponent<SpriteRenderer>().sprite);
 
 		int heads = 0;
 		for (; heads < 5 && Application.levelRequests.Count == 0; heads++) {

@@ -150,8 +150,10 @@ public class TextBoxTests
 		Scene.Point(box, 1);
 		Scene.Click();
 		Caret(1f, 0);
-		Scene.Press(KeyCode.RightArrow);
-		Scene.Press(KeyCode.RightArrow);
+		// At the line's start the caret lies on the viewport's left edge and stays shown.
+		Scene.Press(KeyCode.LeftArrow);
+		Caret(0f, 0);
+		for (int i = 0; i < 3; i++) Scene.Press(KeyCode.RightArrow);
 		Caret(3f, 0);
 		Scene.Type("X");
 		Assert.Equal("abcXdefghijkl", Scene.Glyphs(r));

@@ -32,8 +32,8 @@ namespace DrateVik.Clipping
 			Vector2 p = clipBox.ContentOrigin + bounds.center;
 			transform.localPosition = new Vector3(p.x, p.y, transform.localPosition.z);
 			gameObject.SetActive(
-				Mathf.Abs(p.x) - bounds.extends.x < clipBox.viewportSize.x * 0.5f &&
-				Mathf.Abs(p.y) - bounds.extends.y < clipBox.viewportSize.y * 0.5f
+				Mathf.Abs(p.x) - bounds.extends.x <= clipBox.viewportSize.x * 0.5f &&
+				Mathf.Abs(p.y) - bounds.extends.y <= clipBox.viewportSize.y * 0.5f
 			);
 		}
 	}
