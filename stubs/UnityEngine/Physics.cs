@@ -198,7 +198,7 @@ namespace UnityEngine
 
 		public void AddForce (Vector2 f) { force += f; }
 
-		internal void Simulate (float dt)
+		internal void Simulate (float dt, List<Collider2D> colliders)
 		{
 			if (!isKinematic) {
 				velocity += (Physics2D.gravity * gravityScale + force) * dt;
@@ -206,7 +206,7 @@ namespace UnityEngine
 				Collider2D own = gameObject.GetComponents<Collider2D>().FirstOrDefault(c => c.enabled && !c.isTrigger);
 				float bottom = own ? own.Center.y - own.HalfSize.y : 0f;
 				transform.position += (Vector3)(velocity * dt);
-				if (own && velocity.y < 0f) Land(own, bottom);
+				if (own && velocity.y < 0f) Land(own, bottom, colliders);
 			}
 			force = Vector2.zero;
 		}
@@ -214,9 +214,9 @@ namespace UnityEngine
 		/// <summary>
 		/// A body falling onto a solid 2D collider of an object without a Rigidbody2D stops on its top.
 		/// </summary>
-		void Land (Collider2D own, float bottomBefore)
+		void Land (Collider2D own, float bottomBefore, List<Collider2D> colliders)
 		{
-			foreach (Collider2D c in Physics2D.ActiveColliders()) {
+			foreach (Collider2D c in colliders) {
 				if (c.isTrigger || c.transform.root == transform.root || c.GetComponentInParent<Rigidbody2D>() != null) continue;
 				float top = c.Center.y + c.HalfSize.y;
 				if (bottomBefore >= top - 1e-4f && own.Overlaps(c)) {
@@ -250,9 +250,10 @@ namespace UnityEngine
 
 		internal static void Simulate (float dt)
 		{
+			List<Collider2D> colliders = ActiveColliders();
 			foreach (GameObject g in EngineHost.SceneObjects()) {
 				if (!g.activeInHierarchy) continue;
-				foreach (Rigidbody2D body in g.GetComponents<Rigidbody2D>()) body.Simulate(dt);
+				foreach (Rigidbody2D body in g.GetComponents<Rigidbody2D>()) body.Simulate(dt, colliders);
 			}
 		}
 
