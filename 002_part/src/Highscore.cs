@@ -633,7 +633,7 @@ public class Highscore : MonoBehaviour
                 {
                     if (test_mouse_zona(45 + (k * 115), 30 + (j * 90), 48, 48))
                     {
-                        if ((current.button == 0) && current.isMouse)
+                        if ((current.button == 0) && current.type == EventType.MouseDown)
                         {
                             SocialManager.PostToWallUid(Global.frends_id[m + frends_start], podarok_post_wall[podarok_select], Global.str_send4);
                         }
@@ -651,7 +651,7 @@ public class Highscore : MonoBehaviour
 
                 if (test_mouse_zona(15 + (k * 115), 80 + (j * 90), 110, 40))
                 {
-                    if ((current.button == 0) && current.isMouse)
+                    if ((current.button == 0) && current.type == EventType.MouseDown)
                     {
                         string js = "window.open('https://vk.com/id{0}','{1}')";
                         string js2 = string.Format(js, EscapeJsString(Global.frends_id[m + frends_start]), EscapeJsString(Global.frends_name[m + frends_start]));
@@ -725,7 +725,7 @@ public class Highscore : MonoBehaviour
                     if (test_mouse_zona(35, 30 + (j * 55), 48, 48))
                     {
 
-                        if ((current.button == 0) && current.isMouse)
+                        if ((current.button == 0) && current.type == EventType.MouseDown)
                         {
                             string js = "window.open('https://vk.com/id{0}','{1}')";
                             string js2 = string.Format(js, EscapeJsString(vkid_user[i]), EscapeJsString(names[i]));
@@ -882,9 +882,9 @@ public class Highscore : MonoBehaviour
 
 
 
-        SocialData socialData = SM.SocialData[SM.UserId];
         if (SM.SocialData.ContainsKey(SM.UserId))
         {
+            SocialData socialData = SM.SocialData[SM.UserId];
             if (!one)
             {
                 StartCoroutine(LoadTextureOne(socialData.Photo));
@@ -903,11 +903,11 @@ public class Highscore : MonoBehaviour
                     GUI.DrawTexture(new Rect(10f, Screen.height - 190, 48f, 48f), oneloaded);
                 }
             }
-        }
 
-        Global.vk_id = socialData.ViewerId;
-        Global.vk_name = socialData.FormatName;
-        Global.vk_photo = socialData.Photo;
+            Global.vk_id = socialData.ViewerId;
+            Global.vk_name = socialData.FormatName;
+            Global.vk_photo = socialData.Photo;
+        }
 
         if (GUI.Button(new Rect(5, Screen.height - 75, 100, 20), Global.str_priglasit))
         {

@@ -47,14 +47,13 @@ public class sg_defaut : MonoBehaviour {
 		        if(Global.sound_onoff){
 	                AudioSource.PlayClipAtPoint(SOUND[1],transform.position);
 	            }				
-			    // A click on any collider plays the fade; end is set only for the main or retry
-			    // text.
-			    pfade.gameObject.GetComponent<Animator>().Play(Animator.StringToHash("fade_off"));
+			    // Only the main or retry text sets end and plays the fade.
 			    if(txtMain.transform == hit.transform ){  
 				    end = 1;
 				}else if(txtPovtor.transform == hit.transform){
 					end = 2;
 				}
+			    if(end>0) pfade.gameObject.GetComponent<Animator>().Play(Animator.StringToHash("fade_off"));
 			}			
 		}
 

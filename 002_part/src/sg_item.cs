@@ -39,7 +39,7 @@ public class sg_item : MonoBehaviour {
 		    } else {
 			    // A surviving ice_sos spawns fxEffect[1] at the player; the Player must carry
 			    // sg_player_sneshok.
-			    Instantiate(fxEffect[1],new Vector3(other.gameObject.transform.position.x,other.gameObject.transform.position.y,-400) ,new Quaternion (0,0,0,0));                    
+			    Instantiate(fxEffect[1],new Vector3(other.gameObject.transform.position.x,other.gameObject.transform.position.y,-400) ,Quaternion.identity);                    
 				sg_player_sneshok _ps = other.gameObject.GetComponent<sg_player_sneshok>();
                 _ps.set_sh_sneg(-0.1f,false,2);				
 		    }

@@ -484,20 +484,20 @@ public class sg_player_sneshok : MonoBehaviour {
 			case 2:  {Global.healt_dom = 100;break;}
 			case 3:  {Global.bob_healt = 100;break;}
 			}
-			AudioSource.PlayClipAtPoint(SOUND[1],transform.position);
+			sg_play_sound(1);
 		}
 		if (other.gameObject.tag == "PODARKI2")
 		{
 			Global.healt_dom = 100;
 			Global.bob_healt = 100;
 			bonus_up_effect(other);			
-			AudioSource.PlayClipAtPoint(SOUND[1],transform.position);
+			sg_play_sound(1);
 		}
 		if (other.gameObject.tag == "PODARKI3")
 		{
 			Global.weapon_num_ammo = 100;
 			bonus_up_effect(other);			
-			AudioSource.PlayClipAtPoint(SOUND[2],transform.position);
+			sg_play_sound(2);
 		}		
 	}
 	void onControllerCollider( RaycastHit2D hit )
@@ -720,7 +720,7 @@ public class sg_player_sneshok : MonoBehaviour {
 	{
 		GameObject hitobj = (GameObject)Instantiate(fx, 
 			                    	new Vector3(rh.transform.position.x,rh.transform.position.y+4, -400), 
-			                       	new Quaternion(0,0,0,0));
+			                       	Quaternion.identity);
 		if (hitobj)
 		{
 			Destroy(hitobj, 2);
@@ -782,7 +782,7 @@ public class sg_player_sneshok : MonoBehaviour {
 	if (one_vistrel)
 		return;
 		
-		AudioSource.PlayClipAtPoint(SOUND[4],transform.position);			
+		sg_play_sound(4);
 		
 		// Each weapon uses its own amount of ammo per shot: pistol 2, gun 3, shotgun 5, bazooka
 		// 10.
@@ -809,7 +809,7 @@ public class sg_player_sneshok : MonoBehaviour {
 	if (one_vistrel)
 		return;
 		
-		AudioSource.PlayClipAtPoint(SOUND[5],transform.position);			
+		sg_play_sound(5);
 		
 		Global.weapon_num_ammo -= 5;
 		
@@ -868,7 +868,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 		Global.weapon_num_ammo -= 3;
 		
-		AudioSource.PlayClipAtPoint(SOUND[4],transform.position);			
+		sg_play_sound(4);
 		
 		one_vistrel = true;
 		float direction = -80;
@@ -891,7 +891,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		return;
 		
 		
-		AudioSource.PlayClipAtPoint(SOUND[5],transform.position);				
+		sg_play_sound(5);
 		
 		Global.weapon_num_ammo -= 10;
 		

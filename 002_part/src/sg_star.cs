@@ -54,7 +54,7 @@ public class sg_star : MonoBehaviour {
 		Global.block_animate=true;
 		// Global.sh_num_star is both the count of stars taken and the next slot index, capped at
 		// 3.
-		if (Input.GetMouseButtonDown(0) && Global.sh_num_star<star.Length)
+		if (Input.GetMouseButtonDown(0) && id_star==-1 && Global.sh_num_star<star.Length)
 		{
 			// The counter advances at the click, so a second star clicked mid-flight goes to the
 			// next slot.

@@ -291,13 +291,13 @@ public class sg_zombie : MonoBehaviour
     {
 
         // Player hits apply a snowball effect; Pattrik or Garry lose twice the base damage;
-        // otherwise the home base loses half, including when nothing was hit.
+        // any other hit takes half from the home base, and a miss takes nothing.
         if ((attack_zombi) && (attack) && (attack_zombi.transform.tag == "Player"))
         {
 
             Instantiate(FX_EFFECT_BOB,
                   new Vector3(attack_zombi.transform.position.x,
-                              attack_zombi.transform.position.y, -400), new Quaternion(0, 0, 0, 0));
+                              attack_zombi.transform.position.y, -400), Quaternion.identity);
 
             sg_player_sneshok s = attack_zombi.transform.GetComponent<sg_player_sneshok>();
 
@@ -328,7 +328,7 @@ public class sg_zombie : MonoBehaviour
                 Transform t = attack_zombi.collider.gameObject.transform.FindChild("healt");
                 t.localScale = new Vector3(60 * healt * 0.01f, 5, 1);
             }
-            else
+            else if ((attack_zombi) && (attack))
                 Global.healt_dom = Global.healt_dom - (Global.damage_zombie_attack/2);
     }
     void zombi_dead()

@@ -30,7 +30,9 @@ namespace UnityEngine
 			_origin = Vector2.zero;
 			var e = new Event { mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) };
 			for (int b = 2; b >= 0; b--)
-				if (Input.GetMouseButtonDown(b)) { e.button = b; e.isMouse = true; }
+				if (Input.GetMouseButtonUp(b)) { e.button = b; e.type = EventType.MouseUp; }
+			for (int b = 2; b >= 0; b--)
+				if (Input.GetMouseButtonDown(b)) { e.button = b; e.type = EventType.MouseDown; }
 			Event.current = e;
 		}
 
@@ -45,7 +47,7 @@ namespace UnityEngine
 		{
 			Add("Button", position, text);
 			Event e = Event.current;
-			return e != null && e.isMouse && position.Contains(e.mousePosition);
+			return e != null && e.type == EventType.MouseDown && position.Contains(e.mousePosition);
 		}
 
 		public static void Label (Rect position, string text) { Add("Label", position, text); }
@@ -75,9 +77,11 @@ namespace UnityEngine
 		/// <summary>In GUI space (top-left origin), relative to the window being drawn.</summary>
 		public Vector2 mousePosition;
 		public int button;
-		/// <summary>True on the frame a mouse button went down.</summary>
-		public bool isMouse;
+		/// <summary>MouseDown or MouseUp on the frame a button went down or up, else Repaint.</summary>
+		public EventType type = EventType.Repaint;
 	}
+
+	public enum EventType { MouseDown, MouseUp, Repaint = 7 }
 
 	public partial class GUIStyleState
 	{

@@ -52,6 +52,8 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown (int button) { return buttons[button] && !lastButtons[button]; }
 
+		internal static bool GetMouseButtonUp (int button) { return !buttons[button] && lastButtons[button]; }
+
 		public static bool anyKeyDown {
 			get { return keys.Any(k => !lastKeys.Contains(k)) || Enumerable.Range(0, 3).Any(GetMouseButtonDown) || inputString.Length > 0; }
 		}

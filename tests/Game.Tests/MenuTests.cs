@@ -187,10 +187,13 @@ public class MenuTests
 			var d = Scene.Add<sg_defaut>("defaut");
 			d.SOUND = Scene.Clips(2);
 			d.txtMain = Scene.Add("main", null, new Vector3(-10f, 0f, 0f), typeof(CCText), typeof(BoxCollider2D));
-			d.txtDefault = Scene.Label("default").gameObject;
+			d.txtDefault = Scene.Add("default", null, Vector3.zero, typeof(CCText), typeof(BoxCollider2D));
 			d.txtPovtor = Scene.Add("povtor", null, new Vector3(10f, 0f, 0f), typeof(CCText), typeof(BoxCollider2D));
 			EngineHost.Step();
 			Assert.Equal(new[] { "Main menu", "You lost", "Try again" }, new[] { d.txtMain, d.txtDefault, d.txtPovtor }.Select(Text));
+			// A click on the heading leads nowhere, so the screen does not fade.
+			Scene.Click(d.txtDefault.transform.position);
+			Assert.Null(fade.GetComponent<Animator>().currentState);
 			Scene.Click((retry ? d.txtPovtor : d.txtMain).transform.position);
 			Assert.Equal("fade_off", fade.GetComponent<Animator>().currentState);
 			Assert.Empty(Application.levelRequests);

@@ -331,6 +331,8 @@ public class SnowmanTests
 			star.Effect = Fx();
 			star.SOUND = Scene.Clips(1);
 			Scene.Click(star.transform.position);
+			// A second click while it flies changes neither its slot nor the count.
+			Scene.Click(star.transform.position);
 			EngineHost.Run(10);
 			Assert.False(star);
 		}
