@@ -84,6 +84,9 @@ namespace DrateVik.TextBox.Examples
 		public void OnPointerExit (PointerEventData eventData)
 		{
 			hasPointer = false;
+			// Leaving over a link drops the hover state and its cursor.
+			hasActiveKey = false;
+			Cursor.SetCursor(cursorNormal, Vector2.zero, CursorMode.Auto);
 			// Resetting the cached position forces a fresh raycast as soon as the pointer comes
 			// back, even at the same spot.
 			lastCurorPosition = Vector2.zero;
