@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// G1: the memory table, built as its scene holds it and played with the mouse.
+/// The memory table, built as its scene holds it and played with the mouse.
 /// </summary>
 public class CardTableTests
 {

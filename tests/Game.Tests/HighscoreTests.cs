@@ -10,8 +10,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// G17: Highscore on the web, against the highscore server on 127.0.0.1 and the page through SocialManager.
-/// G18: Highscore on Android, with the AdMob, Google Play and Java plug-in stand-ins.
+/// Highscore on the web, against the highscore server on 127.0.0.1 and the page through SocialManager.
+/// Highscore on Android, with the AdMob, Google Play and Java plug-in stand-ins.
 /// </summary>
 public class HighscoreTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// G12–G16: the snowman game's pause menu, timer, victory, defeat and board screens, built as their scenes hold them
+/// The snowman game's pause menu, timer, victory, defeat and board screens, built as their scenes hold them
 /// and played with the mouse.
 /// </summary>
 public class MenuTests

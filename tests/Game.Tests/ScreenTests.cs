@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// G2–G7: the language, start, pony, camera, start-menu and level-map screens, built as their scenes hold them.
+/// The language, start, pony, camera, start-menu and level-map screens, built as their scenes hold them.
 /// </summary>
 public class ScreenTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// G8–G11: the snowman, zombies, coins, stars and shop as a level holds them (ground on layer 8, pickups 9, zombies 10,
+/// The snowman, zombies, coins, stars and shop as a level holds them (ground on layer 8, pickups 9, zombies 10,
 /// walls 11, the Player and what zombies attack 12), played with keys and mouse.
 /// </summary>
 public class SnowmanTests

@@ -1,4 +1,4 @@
-// One test per job of DrateVik.TextBox (T1-T6), each run through the real classes in the engine stand-in's loop.
+// Tests of DrateVik.TextBox, each run through the real classes in the engine stand-in's loop.
 using UnityEngine;
 using Xunit;
 using DrateVik.Clipping;
@@ -8,7 +8,7 @@ using DrateVik.TextBox.Examples;
 public class TextBoxTests
 {
 	[Fact]
-	public void T1_MarkedUpTextLandsInTheFlatMesh ()
+	public void MarkedUpTextLandsInTheFlatMesh ()
 	{
 		EngineHost.Reset();
 		TextBox box = Scene.Box(12f);
@@ -49,7 +49,7 @@ public class TextBoxTests
 	}
 
 	[Fact]
-	public void T2_CylinderBendsGlyphsAroundXOrY ()
+	public void CylinderBendsGlyphsAroundXOrY ()
 	{
 		EngineHost.Reset();
 		TextBox box = Scene.Box(12f, "a<?>b</>\ncd");
@@ -91,7 +91,7 @@ public class TextBoxTests
 	}
 
 	[Fact]
-	public void T3_HoveredLinkSwitchesCursorAndClickShowsItsPassage ()
+	public void HoveredLinkSwitchesCursorAndClickShowsItsPassage ()
 	{
 		EngineHost.Reset();
 		Scene.Camera();
@@ -125,7 +125,7 @@ public class TextBoxTests
 	}
 
 	[Fact]
-	public void T4_EditorPlacesCaretMovesAndEdits ()
+	public void EditorPlacesCaretMovesAndEdits ()
 	{
 		EngineHost.Reset();
 		Scene.Camera();
@@ -181,7 +181,7 @@ public class TextBoxTests
 	}
 
 	[Fact]
-	public void T5_TimerKeepsDefaultTextAndAppendsGroupedMilliseconds ()
+	public void TimerKeepsDefaultTextAndAppendsGroupedMilliseconds ()
 	{
 		EngineHost.Reset();
 		TextBox box = Scene.Box(30f, "Time: ");
@@ -195,7 +195,7 @@ public class TextBoxTests
 	}
 
 	[Fact]
-	public void T6_ClippingShowsFrameRateAndMovesToRandomTargets ()
+	public void ClippingShowsFrameRateAndMovesToRandomTargets ()
 	{
 		EngineHost.Reset();
 		Random.InitState(1);
