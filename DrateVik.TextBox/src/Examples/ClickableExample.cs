@@ -64,7 +64,7 @@ namespace DrateVik.TextBox.Examples
 		/// <summary>
 		/// Cached pointer position so the raycast runs only when the mouse has moved.
 		/// </summary>
-		Vector3 lastCurorPosition;
+		Vector3 lastCursorPosition;
 
 		void OnEnable ()
 		{
@@ -89,7 +89,7 @@ namespace DrateVik.TextBox.Examples
 			Cursor.SetCursor(cursorNormal, Vector2.zero, CursorMode.Auto);
 			// Resetting the cached position forces a fresh raycast as soon as the pointer comes
 			// back, even at the same spot.
-			lastCurorPosition = Vector2.zero;
+			lastCursorPosition = Vector2.zero;
 		}
 
 		public void OnPointerDown (PointerEventData eventData)
@@ -100,7 +100,7 @@ namespace DrateVik.TextBox.Examples
 				SetText(texts[activeKey]);
 				// The new passage may put a different link under an unmoved pointer, so the next
 				// Update must raycast again.
-				lastCurorPosition = Vector2.zero;
+				lastCursorPosition = Vector2.zero;
 			}
 		}
 
@@ -119,16 +119,16 @@ namespace DrateVik.TextBox.Examples
 		{
 			// Skip the raycast while the pointer is outside the box or has not moved since the
 			// last check.
-			if (!hasPointer || Input.mousePosition == lastCurorPosition) {
+			if (!hasPointer || Input.mousePosition == lastCursorPosition) {
 				return;
 			}
 
-			lastCurorPosition = Input.mousePosition;
+			lastCursorPosition = Input.mousePosition;
 
 			bool isOn = false;
 			RaycastHit hit;
 			// A miss leaves isOn false, which drops any hover state.
-			if (Physics.Raycast(Camera.main.ScreenPointToRay(lastCurorPosition), out hit)) {
+			if (Physics.Raycast(Camera.main.ScreenPointToRay(lastCursorPosition), out hit)) {
 				activeKey = textBox.GetInnermostMetaTag(hit.point);
 				// An empty tag means the pointer is over plain text.
 				isOn = activeKey.Length > 0 && texts.ContainsKey(activeKey);
