@@ -611,7 +611,7 @@ public class Highscore : MonoBehaviour
         Event current = Event.current;
         if (!frends_init)
         {
-            for (int texture_id = 0; texture_id < 15; texture_id++)
+            for (int texture_id = 0; texture_id < frends_texture.Length; texture_id++)
             {
                 if (frends_texture[texture_id])
                 {
@@ -957,7 +957,7 @@ public class Highscore : MonoBehaviour
     {
         banner1 = AndroidAdMobController.instance.CreateAdBanner(TextAnchor.UpperRight, GADBannerSize.BANNER);
     }
-    private void CreateBannerUpperCneter()
+    private void CreateBannerUpperCenter()
     {
         banner1 = AndroidAdMobController.instance.CreateAdBanner(TextAnchor.UpperCenter, GADBannerSize.BANNER);
     }
@@ -994,7 +994,7 @@ public class Highscore : MonoBehaviour
             banner1.Refresh();
         }
     }
-    private void B1Destrouy()
+    private void B1Destroy()
     {
         if (banner1 != null)
         {
@@ -1035,13 +1035,13 @@ public class Highscore : MonoBehaviour
         }
     }
 
-    private void B2Destrouy()
+    private void B2Destroy()
     {
         AndroidAdMobController.instance.DestroyBanner(banner2.id);
         banner2 = null;
     }
     //Меняем позицию
-    private void ChnagePostToMiddle()
+    private void ChangePosToMiddle()
     {
         banner1.SetBannerPosition(TextAnchor.MiddleCenter);
     }

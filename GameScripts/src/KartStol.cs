@@ -84,8 +84,8 @@ public class KartStol : MonoBehaviour
     void init_cart()
     {
         
-        int xccc = 0;
-        int yccc = 0;
+        int cols = 0;
+        int rows = 0;
         float startx = 0;
         float starty = 0;
 
@@ -105,34 +105,34 @@ public class KartStol : MonoBehaviour
         switch (Global.violetta_livel)
         {
             default:   
-                    xccc = 3; yccc = 2; startx = startx; kart_vsego = 6; 
+                    cols = 3; rows = 2; kart_vsego = 6; 
             break;
             case 1:
-                    xccc = 4; yccc = 2; startx -= 12; gor = 43;  kart_vsego = 8;  
+                    cols = 4; rows = 2; startx -= 12; gor = 43;  kart_vsego = 8;  
             break;
             case 2:
-                xccc = 5; yccc = 2; startx -= 18; gor =35; vet = 60; scale = 0.8f; kart_vsego = 10;     
+                cols = 5; rows = 2; startx -= 18; gor =35; vet = 60; scale = 0.8f; kart_vsego = 10;     
             break;
             case 3:
-                xccc = 6; yccc = 2; startx -= 23; gor = 30; vet = 60; scale = 0.7f; kart_vsego = 12;  
+                cols = 6; rows = 2; startx -= 23; gor = 30; vet = 60; scale = 0.7f; kart_vsego = 12;  
             break;
             case 4:
-                xccc = 7; yccc = 2; startx -= 22; starty = 0; gor = 24; vet = 40; scale = 0.5f; kart_vsego = 14;    
+                cols = 7; rows = 2; startx -= 22; starty = 0; gor = 24; vet = 40; scale = 0.5f; kart_vsego = 14;    
             break;
             case 5:
-                xccc = 8; yccc = 2; startx -= 27; starty = -10; gor = 22; vet = 38; scale = 0.5f; kart_vsego = 16;  
+                cols = 8; rows = 2; startx -= 27; starty = -10; gor = 22; vet = 38; scale = 0.5f; kart_vsego = 16;  
             break;
             case 6:
-                xccc = 6; yccc = 3; startx -= 12; starty = 5; gor = 25; vet = 38; scale = 0.5f; kart_vsego = 18;
+                cols = 6; rows = 3; startx -= 12; starty = 5; gor = 25; vet = 38; scale = 0.5f; kart_vsego = 18;
             break;
             case 7:
-                xccc = 5; yccc = 4; startx -= 14; starty = 10; gor = 33; vet = 29; scale = 0.48f; kart_vsego = 20;
+                cols = 5; rows = 4; startx -= 14; starty = 10; gor = 33; vet = 29; scale = 0.48f; kart_vsego = 20;
             break;
             case 8:
-                xccc = 6; yccc = 4; startx -= 12; starty = 10; gor = 25; vet = 29; scale = 0.48f; kart_vsego = 24;
+                cols = 6; rows = 4; startx -= 12; starty = 10; gor = 25; vet = 29; scale = 0.48f; kart_vsego = 24;
             break;
             case 9:
-                xccc = 7; yccc = 4; startx -= 20; starty = 10; gor = 24; vet = 29; scale = 0.48f; kart_vsego = 28;
+                cols = 7; rows = 4; startx -= 20; starty = 10; gor = 24; vet = 29; scale = 0.48f; kart_vsego = 28;
             break;
         }
 
@@ -145,8 +145,8 @@ public class KartStol : MonoBehaviour
         
 
         int l = 0;
-        for (int j=0;j<yccc;j++)
-            for (int i = 0; i < xccc; i++)
+        for (int j=0;j<rows;j++)
+            for (int i = 0; i < cols; i++)
             {
                  GameObject k = (GameObject)  Instantiate(karta,
                      new Vector3(startx + i * gor , starty + -j * vet, -1f), new Quaternion());
@@ -251,9 +251,7 @@ public class KartStol : MonoBehaviour
 						Global.violetta_livel = 0;
 						if (!string.IsNullOrEmpty(Global.vk_id))
 						{
-							string VzlomProtectT = Global.str_send1;
-							string VzlomProtectF = string.Format(VzlomProtectT, Global.num_score);
-							SocialManager.PostToWall(VzlomProtectF);
+							SocialManager.PostToWall(string.Format(Global.str_send1, Global.num_score));
 						}
 						
                         fon_select++;

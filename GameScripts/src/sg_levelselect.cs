@@ -13,8 +13,7 @@ public class sg_levelselect : MonoBehaviour {
 	public AudioClip[] SOUND;
 	// Use this for initialization
 	void Start () {
-		int id;
-		id = 0;
+		int id = 0;
 		end = 0;
 		
 		star_active = transform.FindChild("star_active").gameObject;

@@ -19,7 +19,7 @@ public class sg_player_sneshok : MonoBehaviour {
     public GameObject[] FX_EFFECT;
     [HideInInspector]
     float normalizedHorizontalSpeed = 0;
-    Puppet2D_GlobalControl _ikHanle;
+    Puppet2D_GlobalControl _ikHandle;
     CharacterController2D _controller;
     Animator _animator;
     RaycastHit2D _lastControllerColliderHit;
@@ -63,7 +63,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		_animator =  GetComponent<Animator>();
 		_controller = GetComponent<CharacterController2D>();
 		_controller.onControllerCollidedEvent += onControllerCollider;
-		_ikHanle = GetComponent<Puppet2D_GlobalControl>();
+		_ikHandle = GetComponent<Puppet2D_GlobalControl>();
 		//------------------------------------------
 		sh_line = GameObject.Find("snow_line");
 		sh_num_monet = GameObject.Find("num_monet");
@@ -176,8 +176,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		{
 			// Random.Range(1,3) with ints yields 1 or 2. The count is capped by the coins held, so
 			// the total never goes negative and zero coins drop none.
-			int num_monet = 0;
-			num_monet = Random.Range(1,3);
+			int num_monet = Random.Range(1,3);
 			if (num_monet > Global.num_monet)
 			{
 				num_monet = Global.num_monet;
@@ -368,8 +367,7 @@ public class sg_player_sneshok : MonoBehaviour {
 				}
 				else
 				{
-				    int num = 0;
-				    num = Random.Range(1,3);
+				    int num = Random.Range(1,3);
 					for (int i = 0; i < num; i++)
 					{
 						creat_bonus_box(other, FX_EFFECT[3]);
@@ -444,7 +442,7 @@ public class sg_player_sneshok : MonoBehaviour {
 			// num_od counts the tree slots that are shown, both those delivered now and those
 			// delivered earlier.
 			int num_od = 0;
-			for(int i = 0; i < 6; i++) 
+			for(int i = 0; i < epodarok.Length; i++) 
 			{
 				if (Global.sh_podarok[i] && epodarok[i])
 				{
@@ -585,7 +583,7 @@ public class sg_player_sneshok : MonoBehaviour {
 	void Left_Right_Move(int dir, bool flip)
 	{
 		normalizedHorizontalSpeed = dir;
-   		_ikHanle.flip = flip; 
+   		_ikHandle.flip = flip; 
 		if (_controller.isGrounded)
 		{
    			_animator.Play(Animator.StringToHash("Beg"));
@@ -773,7 +771,7 @@ public class sg_player_sneshok : MonoBehaviour {
 			// The spawn height follows the current body scale, so a bigger snowman throws from
 			// higher.
 			hitobj.transform.Translate(0, 4*gameObject.transform.localScale.y, 0);
-			hitobj.GetComponent<sg_sheshok>().direct = _ikHanle.flip;
+			hitobj.GetComponent<sg_sheshok>().direct = _ikHandle.flip;
 			Destroy(hitobj, 1);
 		}
 	}
@@ -790,7 +788,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 		one_vistrel = true;
 		float direction = -80;
-		if (_ikHanle.flip)
+		if (_ikHandle.flip)
 		{
 			direction = 80;
 		}
@@ -815,7 +813,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 		one_vistrel = true;
 		float direction = -80;
-		if (_ikHanle.flip)
+		if (_ikHandle.flip)
 		{
 			direction = 80;
 		}
@@ -872,7 +870,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 		one_vistrel = true;
 		float direction = -80;
-		if (_ikHanle.flip)
+		if (_ikHandle.flip)
 		{
 			direction = 80;
 		}
@@ -897,7 +895,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		
 		one_vistrel = true;
 		float dop = -8;
-		if (_ikHanle.flip)
+		if (_ikHandle.flip)
 		{
 			dop = 8;
 		}
@@ -905,7 +903,7 @@ public class sg_player_sneshok : MonoBehaviour {
 				                        new Vector3(gameObject.transform.position.x+dop,gameObject.transform.position.y+3, Global.global_z_coorodint), 
 			                            gameObject.transform.rotation);
 		// The rocket is mirrored when facing left so that its sprite points the way it travels.
-		if (!_ikHanle.flip)
+		if (!_ikHandle.flip)
 		{
 			hitobj.transform.localScale = new Vector3(-hitobj.transform.localScale.x, hitobj.transform.localScale.y, hitobj.transform.localScale.z);
 		}
@@ -913,7 +911,7 @@ public class sg_player_sneshok : MonoBehaviour {
 		{
 			
 			hitobj.transform.Translate(0, 4, 0);
-			hitobj.GetComponent<sg_sheshok>().direct = _ikHanle.flip;
+			hitobj.GetComponent<sg_sheshok>().direct = _ikHandle.flip;
 			Destroy(hitobj, 2);
 		}
 	}

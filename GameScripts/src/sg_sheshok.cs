@@ -111,17 +111,17 @@ public class sg_sheshok : MonoBehaviour
                     //SOZDR COINS
                     for (int count=Random.Range(1, 3), i=0; i<count; i++)
                     {
-                        GameObject gg1=(Instantiate(FX_effect[0],
+                        GameObject coin=(Instantiate(FX_effect[0],
                         new Vector3(other.gameObject.transform.position.x, //X 
                         other.gameObject.transform.position.y, //Y
                         -30),//Z
                         this.gameObject.transform.rotation)) as GameObject;
-                        if(gg1) 
+                        if(coin) 
                         {
-                            gg1.transform.Translate(0, 1, 0);
+                            coin.transform.Translate(0, 1, 0);
                             // X force is -300 to 100 and Y force 400 or 600, so coins mostly fly
                             // up and to the left.
-                            gg1.GetComponent<Rigidbody2D>().AddForce(new Vector2(-400+100*(Random.Range(1,6)),200*(Random.Range(2,4))));
+                            coin.GetComponent<Rigidbody2D>().AddForce(new Vector2(-400+100*(Random.Range(1,6)),200*(Random.Range(2,4))));
                         }
                     }
 

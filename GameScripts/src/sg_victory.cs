@@ -24,18 +24,17 @@ public class sg_victory : MonoBehaviour {
 /// </summary>
 void saveVictory()
     {
-        int s, st;
-        s = PlayerPrefs.GetInt("scoreLevel" + Global.sh_id_level);
-        st = PlayerPrefs.GetInt("starLevel" + Global.sh_id_level);
+        int bestScore = PlayerPrefs.GetInt("scoreLevel" + Global.sh_id_level);
+        int bestStar = PlayerPrefs.GetInt("starLevel" + Global.sh_id_level);
         // Each remaining second is worth 10 and each minute 600: 1:30 left adds 900.
-        Global.num_score += (int)(Global.sh_time_num_minut * 600 + Global.sh_time_num_sec * 10);
+        Global.num_score += Global.sh_time_num_minut * 600 + Global.sh_time_num_sec * 10;
         // Best score and best stars per level only go up.
-        if (s < Global.num_score)
+        if (bestScore < Global.num_score)
         {
             PlayerPrefs.SetInt("scoreLevel" + Global.sh_id_level, Global.num_score);
         }
 
-        if (st < Global.sh_num_star)
+        if (bestStar < Global.sh_num_star)
         {
             PlayerPrefs.SetInt("starLevel" + Global.sh_id_level, Global.sh_num_star);
         }
@@ -51,7 +50,7 @@ void saveVictory()
         Global.star_send = true;
         PlayerPrefs.SetInt("monet", Global.num_monet);
         //save shop ugrades
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Global.sh_shop_upg.Length; i++)
         {
             PlayerPrefs.SetInt("sh_shop_upg" + i, Global.sh_shop_upg[i]);
         }

@@ -20,7 +20,7 @@ public class sg_zombie : MonoBehaviour
     private CharacterController2D _controller;
     private Vector2 _velocity;
     private Vector2 _velocity2;
-    private Puppet2D_GlobalControl _ikHanle;
+    private Puppet2D_GlobalControl _ikHandle;
 
     // movement config
     public float gravity = -80f;
@@ -52,7 +52,7 @@ public class sg_zombie : MonoBehaviour
         if (this.transform.root.tag == "PARACHUT")
             _animator = this.transform.root.GetComponent<Animator>();
         _controller = GetComponent<CharacterController2D>();
-        _ikHanle = GetComponent<Puppet2D_GlobalControl>();
+        _ikHandle = GetComponent<Puppet2D_GlobalControl>();
         _animator_zombi = this.GetComponent<Animator>();
     }
 
@@ -71,7 +71,7 @@ public class sg_zombie : MonoBehaviour
     /// </summary>
     void NormalizeZombi()
     {
-        if (_ikHanle.flip)
+        if (_ikHandle.flip)
         {
             normalizedHorizontalSpeed = 1;
             if (this.transform.tag == "ZOMBI")
@@ -109,7 +109,7 @@ public class sg_zombie : MonoBehaviour
     {
 
         float f = 1; ;
-        if (_ikHanle.flip)
+        if (_ikHandle.flip)
             f = -1;
         GameObject Zom = (GameObject)Instantiate(FX_ZOMBIGOLOVA, new Vector3(gameObject.transform.position.x - f, gameObject.transform.position.y + 1, Global.global_z_coorodint), gameObject.transform.rotation);
 
@@ -124,7 +124,7 @@ public class sg_zombie : MonoBehaviour
         if (Zom)
         {
             //уничтожаем объект с небольшой задержкой
-            Zom.GetComponent<sg_sheshok>().direct = _ikHanle.flip;
+            Zom.GetComponent<sg_sheshok>().direct = _ikHandle.flip;
             Destroy(Zom, 2f);
         }
     }
@@ -139,7 +139,7 @@ public class sg_zombie : MonoBehaviour
             // the scene is overwritten.
             if (this.transform.tag == "ZOMBI")
             {
-                if (_ikHanle.flip)
+                if (_ikHandle.flip)
 
                     this.gameObject.transform.position = new Vector3(gameObject.transform.position.x,
                                                                      gameObject.transform.position.y, -150);
@@ -149,7 +149,7 @@ public class sg_zombie : MonoBehaviour
             }
             else
             {
-                if (_ikHanle.flip)
+                if (_ikHandle.flip)
 
                     this.gameObject.transform.position = new Vector3(gameObject.transform.position.x,
                                                                      gameObject.transform.position.y, -280);
@@ -184,7 +184,7 @@ public class sg_zombie : MonoBehaviour
             p.x += normalizedHorizontalSpeed;
             if (!Physics2D.Raycast(p, new Vector2(0, -1), 1, playerMaskTerran))
             {
-                _ikHanle.flip = !_ikHanle.flip; ;
+                _ikHandle.flip = !_ikHandle.flip; ;
                 NormalizeZombi();
 
             }
@@ -196,7 +196,7 @@ public class sg_zombie : MonoBehaviour
             // platforms to the left of the probe point.
             if (Physics2D.Raycast(p, new Vector2(-1, 0), 1, platformMask))
             {
-                _ikHanle.flip = !_ikHanle.flip; ;
+                _ikHandle.flip = !_ikHandle.flip; ;
                 NormalizeZombi();
 
             }
@@ -226,7 +226,7 @@ public class sg_zombie : MonoBehaviour
                 else
                     _animator_zombi.Play(Animator.StringToHash("Kidaet2"));
                 attack = true;
-                // Zero speed stops the body while attacking; the branch at 170 restores it once
+                // Zero speed stops the body while attacking; the ledge check above restores it once
                 // attack is false.
                 normalizedHorizontalSpeed = 0;
             }
